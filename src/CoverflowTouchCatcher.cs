@@ -1,0 +1,42 @@
+using UnityEngine;
+
+
+public class CoverflowTouchCatcher : MonoBehaviour {
+
+    private bool m_dropCoverflow;
+    public CoverflowViewController m_cfViewController;
+	// Use this for initialization
+	void Start () 
+    {
+        m_dropCoverflow = false;          
+        UIWidget trans = gameObject.GetComponent<UIWidget>();
+
+	    UIRoot root = UIRoot.list[0];
+	    trans.width = (int)root.manualWidth;
+	    trans.height = (int)root.activeHeight;
+	}
+    
+    void OnPress(bool isPressed)
+    {
+        if (isPressed)
+        {
+            m_dropCoverflow = true;        
+        }        
+        else
+        {
+            if (m_dropCoverflow)
+            {
+                m_cfViewController.InvokeSwitchToCardView();
+            }
+
+            m_dropCoverflow = false;
+        }
+    }
+
+    void OnDrag(Vector2 delta)
+    {
+        // don't show at all during drag
+        m_dropCoverflow = false;
+    }
+	
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class DraftLobbypageTextHandler : MonoBehaviour
+{
+    public UILabel m_summaryText;
+
+    void Start ()
+    {
+        m_summaryText.text = "IN THE LAST ROUND YOU FINISHED THE LAST ROUND OVERALL AMONG ALL GAME ON FOOTBALL PLAYERS IN [b]WEST CHESTERS[/b].\nYOUR TOP PLAYER WAS TWO-STAR CAPTAIN RUNNING BACK [b]DEMARCO MURRAY[/b] WHO, FINISHED THE GAME WITH [b]23.1 POINTS ![/b] \nYOUR WORST PLAYER WAS WIDE RECEIVER [b]DESEAN JACKSON[/b] WHO, FINISHED THE GAME WITH AN EMBARRASING [b]0 POINTS[/b].";
+    }
+}

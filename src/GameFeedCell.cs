@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class GameFeedCell : MonoBehaviour
+{
+	public UILabel m_cellLabel;
+}

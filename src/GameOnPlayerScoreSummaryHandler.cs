@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class GameOnPlayerScoreSummaryHandler : MonoBehaviour {
+
+	public UILabel m_discription;
+	public UILabel m_Score;
+}
