@@ -266,10 +266,10 @@ public class CardBase : MonoBehaviour {
 		
 		// The background takes the team's primary colour, and the point-draft and star strips take
 		// the secondary colour. The optional vertical background turns grey only when the
-		// isCityNewYorkJets flag is set; otherwise its colour is left as it was.
+		// isCityDordaRia flag is set; otherwise its colour is left as it was.
 		m_bgSprite.color = (AutoSingletonManager<TeamColorCoder>.Instance.GetTeamColor(m_player.m_teamName, eColorCode.eColorCode_primary));
 		//Handle the New York , New York case
-		if( m_player.isCityNewYorkJets && m_pointDraftSpriteBG != null )
+		if( m_player.isCityDordaRia && m_pointDraftSpriteBG != null )
 		{
 			//IF it is new  York Jets, Set the Vertical BG to Grey otherwise do nothing
 			m_pointDraftSpriteBG.color = new Color( Color.grey.r, Color.grey.g , Color.grey.b );
@@ -402,7 +402,7 @@ public class CardBase : MonoBehaviour {
 				return;
 			}
 			// We are back to neutral, so go to keep
-			if(m_player.retainState == eRetainState.eRetainState_neutral)
+			if(m_player.retainState == eRetainState.eRetainState_unKnown)
 			{
 				// Taps move neutral or discard to keep, and keep to discard, so neutral is never
 				// reached again by tapping.
@@ -529,9 +529,9 @@ public class CardBase : MonoBehaviour {
 			m_keepDiscardUI.SetState(KeepDiscardAnimController.KeepDiscarState.kUnknown);
 		}
 
-		// The mark is black for players with the isCityNewYorkJets flag and white otherwise; the
+		// The mark is black for players with the isCityDordaRia flag and white otherwise; the
 		// multiplier and score labels below follow the same rule.
-		if(m_player.isCityNewYorkJets)
+		if(m_player.isCityDordaRia)
 		{
 			//Give some highlight
 			m_keepDiscardUI.SetColor(Color.black);
@@ -594,7 +594,7 @@ public class CardBase : MonoBehaviour {
 		{
 			m_captainsInfoUI.m_starsMultiplierLabel.text = ("2.5x");
 		}
-		if(m_player.isCityNewYorkJets)
+		if(m_player.isCityDordaRia)
 		{
 			//Give some highlight
 			m_captainsInfoUI.m_starsMultiplierLabel.color = Color.black;
@@ -636,7 +636,7 @@ public class CardBase : MonoBehaviour {
 				m_scoreInfoUI.m_captainStars[index].spriteName = "starempty_big2";
 			}
 		}
-		if(m_player.isCityNewYorkJets)
+		if(m_player.isCityDordaRia)
 		{
 			//Give some highlight
 			m_scoreInfoUI.m_scoresLabel.color = Color.black;
@@ -676,7 +676,7 @@ public class CardBase : MonoBehaviour {
 			}
 			if( m_player != null)
 			{
-				if(m_player.isCityNewYorkJets)
+				if(m_player.isCityDordaRia)
 				{
 					//Give some highlight
 					this.m_scoreInfoUI.m_scoresLabel.color = Color.black;
@@ -787,4 +787,11 @@ public class CardBase : MonoBehaviour {
 	}
 	#endregion 	// End of functions public
 	
+}
+
+public enum eUIType
+{
+	eUIType_draftPlayers,
+	eUIType_captainsStars,
+	eUIType_roundInPlay
 }

@@ -1,4 +1,3 @@
-using TelrivanTouch;
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;

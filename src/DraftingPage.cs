@@ -2,10 +2,8 @@ using System;
 using System.Collections;
 using UnityEngine;
 using UI;
-using UI.UIConstants;
-using Utility;
+using static UI.UIConstants;
 using System.Collections.Generic;
-using UISupport;
 
 public class DraftingPage : CardDisplayPage
 {
@@ -296,7 +294,7 @@ public class DraftingPage : CardDisplayPage
             for(int i=0; i<m_playerCards.Length; ++i)
             {
                 bool cloned = false;
-                if(appManager.appState == eAppState.eAppState_draftPlayers && appManager.currentRedraftCount < 2 && playerList[i].retainState == eRetainState.eRetainState_default)
+                if(appManager.appState == eAppState.eAppState_draftPlayers && appManager.currentRedraftCount < 2 && playerList[i].retainState == eRetainState.eRetainState_unKnown)
                 {
                     GameObject newPlayerCard  = Instantiate(m_playerCards[i].gameObject) as GameObject;
                     newPlayerCard.transform.parent = m_playerCards[i].transform.parent;
@@ -405,7 +403,7 @@ public class DraftingPage : CardDisplayPage
             bool allCardsDiscarded = true;
             for(int i=0; i<playerList.Count; ++i)
             {
-                if(playerList[i].retainState == eRetainState.eRetainState_default)
+                if(playerList[i].retainState == eRetainState.eRetainState_unKnown)
                 {
                     allCardsDiscarded = false;
                 }
@@ -592,7 +590,7 @@ public class DraftingPage : CardDisplayPage
             int redraftCount = 0;
             for(int i=0; i< m_playerCards.Length; ++i)
             {
-                if(m_playerCards[i].player == null || m_playerCards[i].player.retainState == eRetainState.eRetainState_default)
+                if(m_playerCards[i].player == null || m_playerCards[i].player.retainState == eRetainState.eRetainState_unKnown)
                 {
                     return; // Confirm btn shouldnt enable if even 1 card needs to be decided
                 }

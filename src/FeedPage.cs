@@ -1,7 +1,7 @@
 using System;
 using UnityEngine;
 using UI;
-using UI.UIConstants;
+using static UI.UIConstants;
 
 public class FeedPage : UIPageBase
 {

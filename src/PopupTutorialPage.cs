@@ -67,7 +67,7 @@ public class PopupTutorialPage : UIPageBase {
             OnTutorialClose();
         }
 
-        if(m_currentTutType == ePopupTutorialType.ePopupTutorialType_howToPlayGame && Application.internetReachability != NetworkReachability.NotReachable)
+        if(m_currentTutType == ePopupTutorialType.ePopupTutorialType_gameIntroduction && Application.internetReachability != NetworkReachability.NotReachable)
         {
             Debug.Log("Init Push Notifications");
             OneSignalController.Instance.Init();

@@ -97,3 +97,21 @@ public class SwipeDetector: MonoBehaviour {
 		return false;
 	}
 }
+
+class TouchInfo {
+	public float startTime;
+	public SwipeDirection swipeDetectionState;
+	public SwipeDirection completedSwipeDirection;
+	public SwipeDetectionStatus swipeDetectionStatus;
+	SwipeDirection swipesToDetect;
+
+	public TouchInfo(SwipeDirection swipesToDetect){
+		this.swipesToDetect = swipesToDetect;
+	}
+
+	public void resetWithTouch(Vector2 position){
+		startTime = Time.time;
+		swipeDetectionState = swipesToDetect;
+		swipeDetectionStatus = SwipeDetectionStatus.Waiting;
+	}
+}

@@ -17,15 +17,15 @@ public class TeamColorCoder : AutoSingletonManager<TeamColorCoder>
 			}
 			Color [] colorCode = new Color[2];
 			string primarycolor = color["primary"].ToString();
-			colorCode[(int)eColorCode.primary] = UtilityMethods.HexToColor(primarycolor);
+			colorCode[(int)eColorCode.eColorCode_primary] = UtilityMethods.HexToColor(primarycolor);
 			if(color.ContainsKey("secondary"))
 			{
 				string secondaryColor = color["secondary"].ToString();
-				colorCode[(int)eColorCode.secondary] = UtilityMethods.HexToColor(secondaryColor);
+				colorCode[(int)eColorCode.eColorCode_secondary] = UtilityMethods.HexToColor(secondaryColor);
 			}
 			else
 			{
-				colorCode[(int)eColorCode.secondary] = new Color(1.0f ,1.0f ,  1.0f , 1.0f);
+				colorCode[(int)eColorCode.eColorCode_secondary] = new Color(1.0f ,1.0f ,  1.0f , 1.0f);
 			}
 			
 			m_teamColorCode[team] = colorCode;

@@ -102,3 +102,12 @@ public class TutorialPartsPage : UI.UIPageBase
 	}
 
 }
+
+public enum eTutorialPart
+{
+	eTutorialPart_overview,
+	eTutorialPart_draftingPlayers,
+	eTutorialPart_namingCaptains,
+	eTutorialPart_competingWithOthers,
+	eTutorialPart_winningPrizes
+}

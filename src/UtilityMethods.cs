@@ -4,7 +4,6 @@ using System.IO;
 using MiniJSON;
 using System.Globalization;
 using System.Collections.Generic;
-using ExitGames.Client.Photon;
 using System.Text;
 
 
