@@ -13,6 +13,7 @@ public class OneSignalController: AutoSingletonManager<OneSignalController>
 
 	public void Init()
 	{
+		UpdatePushServiceUserID();
 	}
 
 	void OnApplicationPause(bool isPaused)
@@ -26,6 +27,7 @@ public class OneSignalController: AutoSingletonManager<OneSignalController>
 
 	private void InitOneSignal()
 	{
+		OneSignal.Init("YOUR_ONESIGNAL_APP_ID", "YOUR_GOOGLE_PROJECT_NUMBER", HandleNotification);
     }
 
 	private static void HandleNotification(string message, Dictionary<string, object> additionalData, bool isActive) {
@@ -34,5 +36,13 @@ public class OneSignalController: AutoSingletonManager<OneSignalController>
 
 	public void UpdatePushServiceUserID()
 	{
+		OneSignal.GetIdsAvailable((userId, pushToken) => {
+			m_userId = userId;
+			m_pushToken = pushToken;
+			if (AutoSingletonManager<AppManager>.Instance.hasWonPrize && !AutoSingletonManager<AppManager>.Instance.hasRedeemedPrize)
+			{
+				AutoSingletonManager<SharedDataManager>.Instance.UpdateUserIDToSharedGroup(m_userId);
+			}
+		});
 	}
 }

@@ -74,7 +74,7 @@ public class ProTipsController : MonoBehaviour
 
 	void OnEnable()
 	{
-		if (m_waitRoutine != null) {
+		if (m_waitRoutine == null) {
 						m_waitRoutine = StartCoroutine ("WaitRoutine");
 				}
 	}

@@ -23,6 +23,7 @@ public class TimeManager : AutoSingletonManager<TimeManager>
 		if(success)
 		{
 			m_draftingTimes = GetTimeSlots(timeSlotDict ,"Drafting");
+			m_draftDeadlineTimes = GetTimeSlots(timeSlotDict ,"DraftDeadline");
 			m_roundInPlayTimes = GetTimeSlots(timeSlotDict ,"RoundInPlay");
 			m_roundStartdts=null;
 			m_roundStartdts=new List<DateTime >();
@@ -58,6 +59,7 @@ public class TimeManager : AutoSingletonManager<TimeManager>
 		if(success)
 		{
 			m_draftingTimes = GetTimeSlots(timeSlotDict ,"Drafting");
+			m_draftDeadlineTimes = GetTimeSlots(timeSlotDict ,"DraftDeadline");
 			m_roundInPlayTimes = GetTimeSlots(timeSlotDict ,"RoundInPlay");
 			m_roundStartdts=null;
 			m_roundStartdts=new List<DateTime >();
