@@ -353,6 +353,8 @@ namespace Example
                         output.AppendLine(PathOf(go) + ": " + OneLine(label.text));
                     else if (w is UISprite sprite && !string.IsNullOrEmpty(sprite.spriteName))
                         output.AppendLine(PathOf(go) + " [sprite]: " + sprite.spriteName);
+                    else if (w is UITexture texture && texture.mainTexture != null)
+                        output.AppendLine(PathOf(go) + " [texture]: " + texture.mainTexture.width + "x" + texture.mainTexture.height);
                 }
             }
         }

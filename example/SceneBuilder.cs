@@ -28,8 +28,9 @@ namespace Example
             ["m_draftHideElements"] = 0, ["m_detailedHideElements"] = 0,
         };
 
-        // where a field's child goes: another field of the same script ("field" or "field.i"), a child made by
-        // Decorate ("#name") or the scene root ("@top"); by Type.field or Type.*, base types included
+        // where a field's child goes: under another field's object of the same script ("field" or "field.i"), a
+        // child of the script's object by name ("#name"), the script's own object (""), its parent ("@parent") or
+        // the scene root ("@top"); "-" leaves the field to the code. By Type.field or Type.*, base types included
         static readonly Dictionary<string, string> Parents = new Dictionary<string, string>
         {
             ["PopupDialoguePage.*"] = "m_holderGO", ["RoundToEndDialogue.*"] = "m_holderGO",
@@ -56,9 +57,12 @@ namespace Example
             ["PopupTutorialNavHandler.m_centerOnChild"] = "m_scrollView", ["PopupTutorialNavHandler.m_navigatePages"] = "m_centerOnChild",
             ["TuitorialPageHandler.m_centerOnChild"] = "m_scrollView",
             ["TuitorialPageHandlerCopy.m_centerOnChild"] = "m_scrollView", ["TuitorialPageHandlerCopy.m_navigatePages"] = "m_centerOnChild",
-            ["MainController.m_coverflowViewController"] = "#CoverflowPanel",
+            ["CardViewController.m_mainController"] = "@parent", ["MainController.m_coverflowViewController"] = "#CoverflowPanel",
+            ["MainController.m_semiTransparentBg"] = "#SemiTransparentPanel",
             ["CoverflowViewController.m_touchCatcher"] = "",
             ["DetailSummarySwipeHandler.m_coverflowVC"] = "-", ["CardViewController.m_cardItemPrefab"] = "-",
+            ["BoardItem.m_mainController"] = "-", ["BoardItem.m_cardWidget"] = "-", ["BoardItem.m_cardViewController"] = "-", // set by the card view
+            ["CardPositionPingPong.m_mainController"] = "-", ["CardPositionPingPong.m_cardViewController"] = "-",
             ["DetailSummaryPageHandler.m_gridScrollView"] = "m_detailSummaryDataPage",
             ["DetailSummaryPageHandler.m_gridAveragePerformance"] = "m_gridScrollView.0",
             ["DetailSummaryPageHandler.m_gridCurrentGameStats"] = "m_gridScrollView.1",
@@ -88,7 +92,7 @@ namespace Example
         static readonly HashSet<string> StartInactive = new HashSet<string>
         {
             "m_holderGO", "m_popupTutotialHolder", "m_howtoPlayHolder", "m_tutorialHolder", "m_enternameGO",
-            "m_warningEnterName", "m_redeemBtn", "m_8PageDotsGO",
+            "m_warningEnterName", "m_redeemBtn", "m_8PageDotsGO", "m_globalGrid", "m_lacalButton",
         };
 
         // the controllers a card fan shares: a field of one of these types links to the one in the same tree
@@ -216,6 +220,9 @@ namespace Example
             swipe.tag = "LeaderBoard";
             Build(lbSwipe, 1);
 
+            // the prize's QR code shows on the winning page
+            m_top[typeof(QRCodeManager)].transform.parent = m_top[typeof(CongratulationsPage)].transform;
+
             var swipeDetail = (DetailSummarySwipeHandler)m_top[typeof(DetailSummarySwipeHandler)];
             swipeDetail.m_draftingPage = (CardDisplayPage)m_top[typeof(DraftingPage)];
             swipeDetail.m_coverflowVC = feed.m_cardViewController.m_mainController.m_coverflowViewController;
@@ -261,7 +268,8 @@ namespace Example
             Build(Add(board.gameObject, typeof(LeaderboardGameFeedResolutionhandler)), 1);
         }
 
-        // a page's card fan: its cards are the fan's items and its detailed cards the coverflow's
+        // a page's card fan: its cards are the fan's items and its detailed cards the coverflow's; the fan, its main
+        // controller and the coverflow are siblings, since each hides the other
         void CardFan(CardViewController fan, PlayerCard[] cards, PlayerDetailedCard[] detailed, UI.UIConstants.ePageIDs page)
         {
             fan.m_pageID = page;
@@ -269,6 +277,7 @@ namespace Example
             CoverflowViewController cover = main.m_coverflowViewController;
             main.m_cardViewController = fan;
             cover.m_mainController = main;
+            cover.m_displayDetailedCards = true;
             fan.m_cardItems = new List<CardItem>();
             cover.m_detailedCards = new List<CoverflowItem>();
             for (int i = 0; i < cards.Length; i++)
@@ -297,7 +306,7 @@ namespace Example
                 fan.m_cardItems.Add(item);
 
                 GameObject dgo = detailed[i].gameObject;
-                dgo.transform.parent = cover.transform;
+                dgo.transform.parent = cover.transform.parent;
                 var dItem = (CoverflowItem)Add(dgo, typeof(CoverflowItem));
                 dItem.m_isDetailedCard = true;
                 dItem.m_index = i;
@@ -432,6 +441,7 @@ namespace Example
             if (where == null || where == f.Name) return fallback;
             if (where == "") return owner.transform;
             if (where == "@top") return null;
+            if (where == "@parent") return owner.transform.parent;
             if (where.StartsWith("#"))
             {
                 string name = where.Substring(1);
@@ -458,6 +468,11 @@ namespace Example
             if (cur is Object uo && uo) return;
             if (cur is Array ca && ca.Length > 0) return;
             if (ft.IsValueType && ft.IsPrimitive || ft.IsEnum || ft == typeof(string)) return;
+            if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>))
+            {
+                if (cur == null) f.SetValue(holder, Activator.CreateInstance(ft)); // serialized lists are never null
+                return;
+            }
 
             object v = null;
             if (holder is Component && Lookup(Parents, owner.GetType(), f.Name) == "-") return;
@@ -585,10 +600,10 @@ namespace Example
             }
             if (c is UIScrollView) Add(go, typeof(UIPanel));
             if (c is UIGrid) Add(go, typeof(UIWidget));
-            if (c is UIInput)
+            if (c is UIInput input)
             {
                 Add(go, typeof(BoxCollider));
-                Add(Child("Label", go.transform), typeof(UILabel));
+                input.label = (UILabel)Add(Child("Label", go.transform), typeof(UILabel));
             }
             if (c is UITweener && go.GetComponent<UIWidget>() == null)
             {
@@ -603,6 +618,11 @@ namespace Example
                     Add(go, typeof(LabelBlinker));
             }
             if (c is AudioManager) Add(go, typeof(AudioSource));
+            if (c is MainController main)
+            {
+                main.m_acTimeStep = 0.05f;
+                Add(Child("SemiTransparentPanel", go.transform), typeof(UIPanel));
+            }
             if (c is ActivityIndicator || c is DataFetchingIndicator || c is CoverflowViewController) Add(go, typeof(BoxCollider));
             if (c is CoverflowTouchCatcher || c is DBDragHandler)
             {
@@ -618,9 +638,8 @@ namespace Example
                 Add(grid, typeof(UICenterOnChild));
                 Add(grid, typeof(UIGrid));
             }
-            if (c is ProTipsController tips)
+            if (c is ProTipsController)
             {
-                FieldInfo f = typeof(ProTipsController).GetField("m_scrollContainer");
                 Transform container = Child("m_scrollContainer", Child("m_scrollView", go.transform).transform).transform;
                 Add(container.gameObject, typeof(UICenterOnChild));
                 Add(container.gameObject, typeof(UIGrid));
@@ -634,7 +653,7 @@ namespace Example
                 for (int i = 0; i < 5; i++) Child("page." + i, center);
             }
             if (c is UICenterOnChild) Add(go, typeof(UIGrid));
-            if (c is CardViewController fan) Add(Child("m_cardYOffsetAnchor", go.transform), typeof(UIWidget));
+            if (c is CardViewController) Add(Child("m_cardYOffsetAnchor", go.transform), typeof(UIWidget));
         }
 
         // components implied by a field's name: buttons, grids, scroll views, star and dot sprites, top anchors

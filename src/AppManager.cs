@@ -86,7 +86,7 @@ public class AppManager : AutoSingletonManager<AppManager>
 
 	void Update()
 	{
-		currentTime = currentTime.AddSeconds(Time.deltaTime);
+		currentTime = currentTime.AddSeconds(Time.deltaTime); // then advanced by the engine's frame time
 
 		if (Input.GetKeyDown(KeyCode.Escape))
 		{
@@ -247,7 +247,7 @@ public class AppManager : AutoSingletonManager<AppManager>
 		currentRound = -1;
 		if (m_todaysGames.Count > 0)
 		{
-			AutoSingletonManager<TimeManager>.Instance.ConstructTimeSlotsPerStartTime(m_todaysGames[0].date.ToString("HH:mm"), currentTime);
+			AutoSingletonManager<TimeManager>.Instance.ConstructTimeSlotsPerStartTime(m_todaysGames[0].date.ToString("HH:mm", CultureInfo.InvariantCulture), currentTime);
 			currentRound = AutoSingletonManager<TimeManager>.Instance.GetNextJoinableRound(currentTime, out remaining);
 		}
 		appState = eAppState.eAppState_draftPlayers;
@@ -382,7 +382,9 @@ public class AppManager : AutoSingletonManager<AppManager>
 		lastWonPosition = Convert.ToInt32(data[Constants.kLastWonPosition]);
 		lastGameSummery = data[Constants.kLastGameSummary] as string;
 		int remaining;
-		if (AutoSingletonManager<TimeManager>.Instance.IsWithinRange(currentTime, eTimeRangeType.eTRT_roundInPlay, info.m_lastRound, out remaining) || remaining > 0)
+		bool started = Convert.ToBoolean(data[Constants.kHasStartedDarfting]) || info.m_lastAppState != eAppState.eAppState_draftPlayers;
+		bool roundNotOver = AutoSingletonManager<TimeManager>.Instance.IsWithinRange(currentTime, eTimeRangeType.eTRT_roundInPlay, info.m_lastRound, out remaining) || remaining > 0;
+		if (started && roundNotOver)
 		{
 			currentRound = info.m_lastRound;
 			appState = info.m_lastAppState;
@@ -570,7 +572,7 @@ public class AppManager : AutoSingletonManager<AppManager>
 			logs[i].m_isThisRoundStat = logs[i].m_logTime >= roundStart;
 			if (logs[i].m_isThisRoundStat && logs[i].m_sequenceNo > lastSequence)
 			{
-				player.UpdateGameFeeds(UtilityMethods.GetStatDifference(logs[i], previous ?? new PlayerStats()), logs[i].m_logTime.ToString("HH:mm") + ":" + logs[i].m_sequenceNo);
+				player.UpdateGameFeeds(UtilityMethods.GetStatDifference(logs[i], previous ?? new PlayerStats()), logs[i].m_logTime.ToString("HH:mm", CultureInfo.InvariantCulture) + ":" + logs[i].m_sequenceNo);
 			}
 			previous = logs[i];
 			m_lastStatSequence[playerID] = logs[i].m_sequenceNo;

@@ -73,43 +73,40 @@ public class AppManagerTests
 	public void DealingAndRedraftingKeepPositionsAndNeverDealADiscardAgain()
 	{
 		AppManager app = Launch(Sunday.AddHours(10), NewHome());
-		List<Player> launchTeam = app.draftedPlayerList.ToList();
-		app.ResetDraftState();
 		List<Player> team = app.draftedPlayerList;
-		Assert.Equal(6, team.Count);
-		for (int i = 0; i < 6; i++)
+		for (int draft = 0; draft < 20; draft++) // the deal is random: repeat it
 		{
-			Assert.Equal((ePosition)i, team[i].position);
-			Assert.Same(app.GetPlayerFromMasterByID(team[i].playerID), team[i]);
-			Assert.Equal(eRetainState.eRetainState_unKnown, team[i].retainState);
-			Assert.DoesNotContain(team[i], launchTeam);
-		}
-		Assert.Equal(2, app.currentRedraftCount);
-		Assert.Equal(eAppState.eAppState_draftPlayers, app.appState);
+			List<Player> previous = team.ToList();
+			app.ResetDraftState();
+			Assert.Equal(6, team.Count);
+			for (int i = 0; i < 6; i++)
+			{
+				Assert.Equal((ePosition)i, team[i].position);
+				Assert.Same(app.GetPlayerFromMasterByID(team[i].playerID), team[i]);
+				Assert.Equal(eRetainState.eRetainState_unKnown, team[i].retainState);
+				Assert.DoesNotContain(team[i], previous);
+			}
+			Assert.Equal(2, app.currentRedraftCount);
+			Assert.Equal(eAppState.eAppState_draftPlayers, app.appState);
 
-		List<Player> first = team.ToList();
-		foreach (Player player in team)
-		{
-			player.retainState = eRetainState.eRetainState_keep;
-		}
-		team[1].retainState = eRetainState.eRetainState_discard;
-		team[3].retainState = eRetainState.eRetainState_discard;
-		app.RedraftPlayers();
-		Assert.Equal(1, app.currentRedraftCount);
-		Assert.Equal(new[] { first[0], first[2], first[4], first[5] }, new[] { team[0], team[2], team[4], team[5] });
-		Assert.Equal(ePosition.ePosition_RB, team[1].position);
-		Assert.Equal(ePosition.ePosition_TE, team[3].position);
-		Assert.NotSame(first[1], team[1]);
-		Assert.NotSame(first[3], team[3]);
-		Assert.Equal(eRetainState.eRetainState_unKnown, team[3].retainState);
+			List<Player> first = team.ToList();
+			team.ForEach(p => p.retainState = eRetainState.eRetainState_keep);
+			team[1].retainState = eRetainState.eRetainState_discard;
+			team[3].retainState = eRetainState.eRetainState_discard;
+			app.RedraftPlayers();
+			Assert.Equal(1, app.currentRedraftCount);
+			Assert.Equal(new[] { first[0], first[2], first[4], first[5] }, new[] { team[0], team[2], team[4], team[5] });
+			Assert.Equal(ePosition.ePosition_RB, team[1].position);
+			Assert.NotSame(first[1], team[1]);
+			Assert.Equal(eRetainState.eRetainState_unKnown, team[3].retainState);
 
-		Player secondTightEnd = team[3];
-		team[3].retainState = eRetainState.eRetainState_discard;
-		app.RedraftPlayers();
-		Assert.Equal(0, app.currentRedraftCount);
-		Assert.Equal(ePosition.ePosition_TE, team[3].position);
-		Assert.NotSame(first[3], team[3]);
-		Assert.NotSame(secondTightEnd, team[3]);
+			Player secondTightEnd = team[3];
+			team[3].retainState = eRetainState.eRetainState_discard;
+			app.RedraftPlayers();
+			Assert.Equal(0, app.currentRedraftCount);
+			Assert.Equal(ePosition.ePosition_TE, team[3].position);
+			Assert.Equal(3, new[] { first[3], secondTightEnd, team[3] }.Distinct().Count());
+		}
 	}
 
 	[Fact]
@@ -162,6 +159,9 @@ public class AppManagerTests
 	{
 		string home = NewHome();
 		AppManager app = Launch(Sunday.AddHours(10), home);
+		EngineHost.Frame();
+		app = Launch(Sunday.AddHours(10), home);
+		Assert.False(app.loadedFromSavedData); // only the lobby was seen: no game in progress
 		app.ResetDraftState();
 		app.draftedPlayerList.ForEach(p => p.retainState = eRetainState.eRetainState_keep);
 		app.draftedPlayerList[0].retainState = eRetainState.eRetainState_discard;

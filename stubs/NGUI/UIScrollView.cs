@@ -1,7 +1,7 @@
 // Stand-in for NGUI's UIScrollView, UICenterOnChild and SpringPanel. The scroll view moves its panel by the drags
 // that NGUIHost delivers to its own GameObject (no bounds or momentum) and keeps the clip region in place; a
 // centre-on-child springs the panel so that a child stands at the clip centre; SpringPanel eases the panel's local
-// position to a target over the engine's (unscaled) frame time.
+// position to a target over engine time.
 using UnityEngine;
 
 public class UIScrollView : MonoBehaviour
@@ -159,7 +159,7 @@ public class SpringPanel : MonoBehaviour
     void Update()
     {
         Vector3 before = transform.localPosition;
-        float t = 1f - (float)System.Math.Exp(-strength * Time.unscaledDeltaTime);
+        float t = 1f - (float)System.Math.Exp(-strength * Time.deltaTime);
         Vector3 after = before + (target - before) * t;
         Vector3 rest = target - after;
         bool done = rest.x * rest.x + rest.y * rest.y + rest.z * rest.z < 0.01f;

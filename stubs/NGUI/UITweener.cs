@@ -1,6 +1,7 @@
 // Stand-in for NGUI's UITweener and its TweenAlpha, TweenPosition, TweenScale, TweenRotation and TweenTransform:
-// each frame the tween moves its factor over the engine's frame time (unscaled if ignoreTimeScale), eases it, samples
-// it through OnUpdate, and once it passes the end it samples the end, disables itself and calls onFinished.
+// each frame the tween moves its factor over the engine's Time.deltaTime (the scripts never change the time scale,
+// so ignoreTimeScale is only kept), eases it, samples it through OnUpdate, and once it passes the end it samples
+// the end, disables itself and calls its onFinished delegates.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -19,8 +20,7 @@ public abstract class UITweener : MonoBehaviour
 
     void Update()
     {
-        float dt = ignoreTimeScale ? Time.unscaledDeltaTime : Time.deltaTime;
-        mFactor += (duration > 0f ? 1f / duration : 1000f) * mDirection * dt;
+        mFactor += (duration > 0f ? 1f / duration : 1000f) * mDirection * Time.deltaTime;
         if (duration == 0f || mFactor > 1f || mFactor < 0f)
         {
             mFactor = Mathf.Clamp01(mFactor);

@@ -1,7 +1,7 @@
 // Stand-in for the title's PlayFab server, in memory: device logins (an account per device id), display names,
 // title data, shared groups, leaderboards by statistic and the title's three cloud scripts. It starts from the
-// JSON seed file named by the setting PLAYFAB_SEED (shape in example/data/README.md), or empty when unset, and
-// starts again after EngineHost.Reset. The seed is read at the first request.
+// JSON seed file named by the setting PLAYFAB_SEED (shape in example/data/README.md), or empty when that is unset
+// or absent, and starts again after EngineHost.Reset. The seed is read at the first request.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -54,7 +54,7 @@ namespace PlayFab
             if (s_loaded)
                 return;
             string path = Environment.GetEnvironmentVariable("PLAYFAB_SEED");
-            Seed seed = string.IsNullOrEmpty(path) ? new Seed() : JsonSerializer.Deserialize<Seed>(File.ReadAllText(path), s_json);
+            Seed seed = string.IsNullOrEmpty(path) || !File.Exists(path) ? new Seed() : JsonSerializer.Deserialize<Seed>(File.ReadAllText(path), s_json);
             s_titleData = (seed.TitleData ?? new Dictionary<string, JsonElement>()).ToDictionary(e => e.Key, e => Text(e.Value));
             s_groups = (seed.SharedGroups ?? new Dictionary<string, Dictionary<string, JsonElement>>())
                 .ToDictionary(g => g.Key, g => g.Value.ToDictionary(e => e.Key, e => Text(e.Value)));

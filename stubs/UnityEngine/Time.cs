@@ -4,12 +4,11 @@ namespace UnityEngine
     public static class Time
     {
         internal static double s_time, s_realtime;
-        static float s_deltaTime, s_unscaledDeltaTime;
+        static float s_deltaTime;
         static int s_frameCount;
 
         public static float time { get { return (float)s_time; } }
         public static float deltaTime { get { return s_deltaTime; } }
-        public static float unscaledDeltaTime { get { return s_unscaledDeltaTime; } }
         public static float realtimeSinceStartup { get { return (float)s_realtime; } }
         public static float timeScale { get; set; } = 1f;
         public static int frameCount { get { return s_frameCount; } }
@@ -17,7 +16,6 @@ namespace UnityEngine
         internal static void Advance(float dt)
         {
             s_frameCount++;
-            s_unscaledDeltaTime = dt;
             s_deltaTime = dt * timeScale;
             s_time += s_deltaTime;
             s_realtime += dt;
@@ -25,7 +23,7 @@ namespace UnityEngine
         internal static void Reset()
         {
             s_time = s_realtime = 0;
-            s_deltaTime = s_unscaledDeltaTime = 0f;
+            s_deltaTime = 0f;
             s_frameCount = 0;
             timeScale = 1f;
         }
