@@ -62,6 +62,22 @@ namespace Example
             if (a.Length == 0 || a[0].StartsWith("#")) return "";
             var output = new StringBuilder();
             int errors = EngineHost.Exceptions.Count;
+            try
+            {
+                Execute(a, output);
+            }
+            catch (Exception e) when (e is FormatException || e is ArgumentException || e is OverflowException)
+            {
+                output.AppendLine("bad command: " + e.Message);
+            }
+            for (int i = errors; i < EngineHost.Exceptions.Count; i++)
+                output.AppendLine("error: " + EngineHost.Exceptions[i].GetType().Name + ": " + EngineHost.Exceptions[i].Message);
+            if (EngineHost.QuitRequested) Quit = true;
+            return output.ToString();
+        }
+
+        void Execute(string[] a, StringBuilder output)
+        {
             switch (a[0])
             {
                 case "wait":
@@ -129,10 +145,6 @@ namespace Example
                     output.AppendLine("unknown command " + a[0]);
                     break;
             }
-            for (int i = errors; i < EngineHost.Exceptions.Count; i++)
-                output.AppendLine("error: " + EngineHost.Exceptions[i].GetType().Name + ": " + EngineHost.Exceptions[i].Message);
-            if (EngineHost.QuitRequested) Quit = true;
-            return output.ToString();
         }
 
         static float Number(string[] a, int i)

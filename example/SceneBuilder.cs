@@ -159,7 +159,9 @@ namespace Example
         {
             var root = new GameObject("UI Root");
             Hide(root);
-            Add(root, typeof(UIRoot));
+            var uiRoot = (UIRoot)Add(root, typeof(UIRoot));
+            uiRoot.manualWidth = DesignWidth;
+            uiRoot.manualHeight = UIHeight;
             var cam = new GameObject("Camera");
             Hide(cam);
             Add(cam, typeof(Camera));
@@ -293,6 +295,7 @@ namespace Example
                 ping.m_cardViewController = fan;
                 ping.m_mainController = main;
                 var coverItem = (CoverflowItem)Add(go, typeof(CoverflowItem));
+                coverItem.enabled = false; // a hand card until the coverflow takes it
                 coverItem.m_index = i;
                 coverItem.m_pageID = page;
                 coverItem.m_mainController = main;
@@ -306,7 +309,8 @@ namespace Example
                 fan.m_cardItems.Add(item);
 
                 GameObject dgo = detailed[i].gameObject;
-                dgo.transform.parent = cover.transform.parent;
+                dgo.transform.parent = cover.transform.parent; // shown by the coverflow when it opens
+                m_inactive.Add(dgo);
                 var dItem = (CoverflowItem)Add(dgo, typeof(CoverflowItem));
                 dItem.m_isDetailedCard = true;
                 dItem.m_index = i;
@@ -394,6 +398,11 @@ namespace Example
             if (c is UITweener tween) tween.enabled = false;
             return c;
         }
+
+        // the UI is laid out for a width of 768 units; its height follows the screen's shape (1024 on a 3:4 screen),
+        // and the top anchors sit at the top edge
+        const int DesignWidth = 768;
+        static int UIHeight { get { return (int)Math.Round((double)DesignWidth * Screen.height / Math.Max(1, Screen.width)); } }
 
         static bool IsProject(Type t) { return t.Assembly == GameAssembly; }
 
@@ -676,8 +685,7 @@ namespace Example
                 Add(go, typeof(UIPanel));
             }
             else if (n.Contains("star") || n.Contains("dot")) Add(go, typeof(UISprite));
-            if (n.StartsWith("m_topanchor"))
-                go.transform.localPosition = new Vector3(0f, 384f * Screen.height / Math.Max(1, Screen.width), 0f);
+            if (n.StartsWith("m_topanchor")) go.transform.localPosition = new Vector3(0f, UIHeight / 2f, 0f);
         }
 
         // a button named after each public click handler of the script that no code registers

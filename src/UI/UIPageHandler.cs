@@ -93,8 +93,8 @@ namespace UI
 			{
 				toPage.gameObject.SetActive(true);
 			}
-			toPage.OnEnter();
 			m_currentPage = toPage;
+			toPage.OnEnter();
 		}
 		
 		public void GotoPageWithPageID(UIConstants.ePageIDs fromPageID, UIConstants.ePageIDs pageId)
@@ -113,9 +113,9 @@ namespace UI
 			{
 				toPage.gameObject.SetActive(true);
 			}
-			toPage.OnEnter();
-			
 			m_currentPage = toPage;
+			
+			toPage.OnEnter();
 		}
 		
 		public bool IsShowingModalPage()
