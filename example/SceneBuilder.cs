@@ -93,6 +93,7 @@ namespace Example
         {
             "m_holderGO", "m_popupTutotialHolder", "m_howtoPlayHolder", "m_tutorialHolder", "m_enternameGO",
             "m_warningEnterName", "m_redeemBtn", "m_8PageDotsGO", "m_globalGrid", "m_lacalButton",
+            "m_closeButton", // the tutorial's close button, which the code only ever shows
         };
 
         // the controllers a card fan shares: a field of one of these types links to the one in the same tree
@@ -143,6 +144,7 @@ namespace Example
         {
             var splash = (SplashScreen)Top(typeof(SplashScreen), null);
             Top(typeof(FlurryInit), null);
+            Top(typeof(PlayFabController), null); // kept by DontDestroyOnLoad: signed in once, through every reload of UI
             BuildTops();
             for (int i = 0; i < splash.m_splashScreens.Length; i++)
             {
@@ -169,7 +171,7 @@ namespace Example
 
             Type[] tops =
             {
-                typeof(AudioManager), typeof(PlayFabController), typeof(QRCodeManager), typeof(ActivityIndicator),
+                typeof(AudioManager), typeof(QRCodeManager), typeof(ActivityIndicator),
                 typeof(DataFetchingIndicator), typeof(PopupDialoguePage), typeof(RoundToEndDialogue),
                 typeof(PopupTutorialPage), typeof(HowToPlayPage), typeof(CreditsPage), typeof(TodaysPrizePage),
                 typeof(TutorialPage), typeof(TutorialPartsPage), typeof(HomePage), typeof(LaunchPage),
@@ -195,11 +197,12 @@ namespace Example
                 (UI.UIPageBase)m_top[typeof(GameFeedPage)], (UI.UIPageBase)m_top[typeof(LeaderBoardPage)],
             };
 
-            // a card page's draft and detailed layouts
+            // a card page's draft and detailed layouts; the cards stay active in both (the held card zooms out of
+            // the draft row, the others hide by alpha)
             foreach (Type t in new[] { typeof(DraftingPage), typeof(RoosterPage) })
             {
                 var cards = (CardDisplayPage)m_top[t];
-                cards.m_draftHideElements = new[] { Child("m_draftUI", cards.transform) };
+                cards.m_draftHideElements = new[] { Child("m_draftOnlyUI", cards.transform) };
                 cards.m_detailedHideElements = new[] { Child("m_draftDetailedUI", cards.transform) };
             }
 
@@ -656,9 +659,11 @@ namespace Example
                 for (int i = 0; i < 4; i++) Add(Child("tip." + i, container), typeof(UILabel));
                 Add(Child("PageControl", go.transform), typeof(UIPageControl));
             }
-            if (c is TuitorialPageHandler)
+            if (c is TuitorialPageHandler tutorial)
             {
-                Transform center = Child("m_centerOnChild", Child("m_scrollView", go.transform).transform).transform;
+                // the pages go under the centre of the scroll view the handler reads (the how-to-play page's)
+                Transform scroll = tutorial.m_scrollView != null ? tutorial.m_scrollView.transform : Child("m_scrollView", go.transform).transform;
+                Transform center = Child("m_centerOnChild", scroll).transform;
                 for (int i = 0; i < 5; i++) Child("page." + i, center);
             }
             if (c is UICenterOnChild) Add(go, typeof(UIGrid));
