@@ -13,11 +13,6 @@ public class HomeAndDraftJobTests
 		return string.Concat(commands.Select(game.Run));
 	}
 
-	static string Label(string path)
-	{
-		return Example.Game.Find(path).GetComponent<UILabel>().text;
-	}
-
 	static bool Shown(string path)
 	{
 		GameObject go = Example.Game.Find(path);
@@ -26,7 +21,7 @@ public class HomeAndDraftJobTests
 
 	static string[] CardNames(string page)
 	{
-		return Enumerable.Range(0, 6).Select(i => Label(page + "/m_playerCards." + i + "/m_playerName")).ToArray();
+		return Enumerable.Range(0, 6).Select(i => JobTestSupport.Label(page + "/m_playerCards." + i + "/m_playerName")).ToArray();
 	}
 
 	// past the splash and the first-time intro, then Play: the launch page routes to the lobby
@@ -212,15 +207,15 @@ public class HomeAndDraftJobTests
 	public void G6_LobbyWelcomesCountsDownAndDealsOrKeepsATeam()
 	{
 		Example.Game game = ToLobby();
-		Assert.Equal("WELCOME", Label("DraftLobbyPage/m_summeryHeader"));
-		string countdown = Label("DraftLobbyPage/m_remaingTime");
+		Assert.Equal("WELCOME", JobTestSupport.Label("DraftLobbyPage/m_summeryHeader"));
+		string countdown = JobTestSupport.Label("DraftLobbyPage/m_remaingTime");
 		game.Run("wait 2");
-		Assert.NotEqual(countdown, Label("DraftLobbyPage/m_remaingTime"));
+		Assert.NotEqual(countdown, JobTestSupport.Label("DraftLobbyPage/m_remaingTime"));
 
 		Run(game, "set net off", "click DraftLobbyPage/OnDraftNewTeamBtnClick");
 		Assert.Contains("dialog: UNABLE TO CONNECT", game.Run("show"));
 		Run(game, "click PopupDialoguePage/m_okBtn", "set net on", "click DraftLobbyPage/OnKeepOldTeamBtnClick", "wait 1");
-		Assert.Equal("NAME YOUR CAPTAINS!", Label("DraftingPage/m_draftTitle")); // the first draft keeps a team: straight to captains
+		Assert.Equal("NAME YOUR CAPTAINS!", JobTestSupport.Label("DraftingPage/m_draftTitle")); // the first draft keeps a team: straight to captains
 
 		game = ToLobby();
 		ToDrafting(game);
@@ -248,7 +243,7 @@ public class HomeAndDraftJobTests
 		string[] second = CardNames("DraftingPage");
 		Assert.Equal(first.Take(3), second.Take(3));
 		Assert.Empty(first.Skip(3).Intersect(second.Skip(3)));
-		Assert.Equal("1", Label("DraftingPage/m_draftRemainingLabel"));
+		Assert.Equal("1", JobTestSupport.Label("DraftingPage/m_draftRemainingLabel"));
 
 		game.Run("click DraftingPage/m_confirmBtn"); // the three new cards are undecided
 		Assert.Contains("dialog: CONFIRM CARDS | BEFORE PROCEEDING", game.Run("show"));
@@ -256,7 +251,7 @@ public class HomeAndDraftJobTests
 		Tap(game, 3, 4, 5, 0); // keep the new cards, discard the first kept one
 		Run(game, "click DraftingPage/m_confirmBtn", "wait 2");
 		Assert.NotEqual(second[0], CardNames("DraftingPage")[0]);
-		Assert.Equal("0", Label("DraftingPage/m_draftRemainingLabel"));
+		Assert.Equal("0", JobTestSupport.Label("DraftingPage/m_draftRemainingLabel"));
 		Tap(game, 1);
 		Assert.Contains("dialog: NO DRAFTS LEFT", game.Run("show"));
 
@@ -318,15 +313,15 @@ public class HomeAndDraftJobTests
 		Example.Game game = ToLobby();
 		ToDrafting(game);
 		game.Run("wait 2");
-		Assert.Equal("TAP EACH CARD ONCE TO KEEP A PLAYER; TAP TWICE TO DISCARD THAT PLAYER.", Label("ProTipsController/tip.0"));
+		Assert.Equal("TAP EACH CARD ONCE TO KEEP A PLAYER; TAP TWICE TO DISCARD THAT PLAYER.", JobTestSupport.Label("ProTipsController/tip.0"));
 		Run(game, "hold DraftingPage/m_playerCards.0 0.6", "wait 1");
-		string detailTip = Label("ProTipsController/tip.0");
+		string detailTip = JobTestSupport.Label("ProTipsController/tip.0");
 		Assert.StartsWith("SWIPE ACROSS THE STAT BOX", detailTip);
 
 		Run(game, "click DraftingPage/m_toDraftPageBtn", "wait 1");
 		Tap(game, 0, 1, 2, 3, 4, 5);
 		Run(game, "click DraftingPage/m_confirmBtn", "click PopupDialoguePage/m_yesBtn", "wait 1");
-		string captainTips = string.Join("|", Enumerable.Range(0, 4).Select(i => Label("ProTipsController/tip." + i)));
+		string captainTips = string.Join("|", Enumerable.Range(0, 4).Select(i => JobTestSupport.Label("ProTipsController/tip." + i)));
 		Assert.DoesNotContain("TAP TWICE TO DISCARD", captainTips);
 		Assert.Contains("STAR", captainTips);
 		Assert.Empty(EngineHost.Exceptions);
@@ -337,20 +332,20 @@ public class HomeAndDraftJobTests
 	{
 		Example.Game game = ToLobby();
 		ToCaptains(game);
-		Assert.Equal("3 STARS LEFT", Label("DraftingPage/m_starsRemainingLabel"));
+		Assert.Equal("3 STARS LEFT", JobTestSupport.Label("DraftingPage/m_starsRemainingLabel"));
 		game.Run("click DraftingPage/m_confirmBtn");
 		Assert.Contains("dialog: ARE YOU SURE? | DO YOU WANT TO PROCEED WITHOUT ASSIGNING ANY CAPTAIN STARS?", game.Run("show"));
 		game.Run("click PopupDialoguePage/m_noBtn");
 
 		Tap(game, 0, 0, 2);
 		game.Run("wait 1");
-		Assert.Equal("0 STARS LEFT", Label("DraftingPage/m_starsRemainingLabel"));
-		Assert.Equal("2x", Label("DraftingPage/m_playerCards.0/m_starsMultiplierLabel"));
-		Assert.Equal("1.5x", Label("DraftingPage/m_playerCards.2/m_starsMultiplierLabel"));
+		Assert.Equal("0 STARS LEFT", JobTestSupport.Label("DraftingPage/m_starsRemainingLabel"));
+		Assert.Equal("2x", JobTestSupport.Label("DraftingPage/m_playerCards.0/m_starsMultiplierLabel"));
+		Assert.Equal("1.5x", JobTestSupport.Label("DraftingPage/m_playerCards.2/m_starsMultiplierLabel"));
 		Tap(game, 1); // all used: one star moves from the earliest card
 		game.Run("wait 1");
-		Assert.Equal("1.5x", Label("DraftingPage/m_playerCards.0/m_starsMultiplierLabel"));
-		Assert.Equal("1.5x", Label("DraftingPage/m_playerCards.1/m_starsMultiplierLabel"));
+		Assert.Equal("1.5x", JobTestSupport.Label("DraftingPage/m_playerCards.0/m_starsMultiplierLabel"));
+		Assert.Equal("1.5x", JobTestSupport.Label("DraftingPage/m_playerCards.1/m_starsMultiplierLabel"));
 
 		Run(game, "click DraftingPage/m_confirmBtn", "wait 1");
 		Assert.Contains("dialog: CONGRATULATIONS!", game.Run("show"));
@@ -366,18 +361,18 @@ public class HomeAndDraftJobTests
 		Example.Game game = ToLobby();
 		ToGameLoop(game);
 		Run(game, "click GameLoopNavigationBar/m_nextBtnGO", "wait 1"); // under the app overview tutorial
-		Assert.Equal("HOME", Label("GameLoopNavigationBar/m_pageTitleLabel"));
+		Assert.Equal("HOME", JobTestSupport.Label("GameLoopNavigationBar/m_pageTitleLabel"));
 		Assert.False(Shown("GameLoopNavigationBar/m_prevBtnGO"));
 
 		game.Run("click OnContinueBtnClick");
 		foreach (string title in new[] { "ROSTER", "GAME FEED", "LEADERBOARD" })
 		{
 			Run(game, "click GameLoopNavigationBar/m_nextBtnGO", "wait 1");
-			Assert.Equal(title, Label("GameLoopNavigationBar/m_pageTitleLabel"));
+			Assert.Equal(title, JobTestSupport.Label("GameLoopNavigationBar/m_pageTitleLabel"));
 		}
 		Assert.False(Shown("GameLoopNavigationBar/m_nextBtnGO"));
 		Run(game, "click GameLoopNavigationBar/m_prevBtnGO", "wait 1");
-		Assert.Equal("GAME FEED", Label("GameLoopNavigationBar/m_pageTitleLabel"));
+		Assert.Equal("GAME FEED", JobTestSupport.Label("GameLoopNavigationBar/m_pageTitleLabel"));
 		Assert.True(Shown("GameLoopNavigationBar/m_nextBtnGO"));
 		Assert.Empty(EngineHost.Exceptions);
 	}
@@ -388,19 +383,19 @@ public class HomeAndDraftJobTests
 		Example.Game game = ToLobby("--now", "2015-10-18T12:49");
 		ToGameLoop(game);
 		Run(game, "click OnContinueBtnClick", "click GameLoopNavigationBar/m_nextBtnGO", "wait 1");
-		Assert.Equal("ROSTER", Label("GameLoopNavigationBar/m_pageTitleLabel"));
+		Assert.Equal("ROSTER", JobTestSupport.Label("GameLoopNavigationBar/m_pageTitleLabel"));
 		Assert.Equal(AppManager.Instance.draftedPlayerList.Select(p => p.name.ToUpper().Replace(" ", "\n")), CardNames("RoosterPage"));
 		Assert.Equal("star_big", Example.Game.Find("RoosterPage/m_playerCards.0/m_captainStars.0").GetComponent<UISprite>().spriteName);
-		Assert.Equal("0.00", Label("RoosterPage/m_totalPointsLabel"));
+		Assert.Equal("0.00", JobTestSupport.Label("RoosterPage/m_totalPointsLabel"));
 		Assert.False(Shown("RoosterPage/m_timeLabel")); // before the live window
 
 		game.Run("wait 1100"); // 13:07, the 13:05 statistics are in
 		Assert.True(Shown("RoosterPage/m_timeLabel"));
-		Assert.Matches(@"^3\d:\d\d$", Label("RoosterPage/m_timeLabel"));
+		Assert.Matches(@"^3\d:\d\d$", JobTestSupport.Label("RoosterPage/m_timeLabel"));
 		var team = AppManager.Instance.draftedPlayerList;
-		Assert.Equal(team.Select(p => p.points.ToString("F2")), Enumerable.Range(0, 6).Select(i => Label("RoosterPage/m_playerCards." + i + "/m_scoresLabel")));
+		Assert.Equal(team.Select(p => p.points.ToString("F2")), Enumerable.Range(0, 6).Select(i => JobTestSupport.Label("RoosterPage/m_playerCards." + i + "/m_scoresLabel")));
 		Assert.True(team.Sum(p => p.points) > 0f);
-		Assert.Equal(team.Sum(p => p.points).ToString("0.00"), Label("RoosterPage/m_totalPointsLabel"));
+		Assert.Equal(team.Sum(p => p.points).ToString("0.00"), JobTestSupport.Label("RoosterPage/m_totalPointsLabel"));
 		Assert.Empty(EngineHost.Exceptions);
 	}
 }

@@ -24,6 +24,11 @@ public static class JobTestSupport
 		return copy;
 	}
 
+	public static string Label(string path)
+	{
+		return Example.Game.Find(path).GetComponent<UILabel>().text;
+	}
+
 	public static Example.Game Start(params string[] options)
 	{
 		Example.Game game = new Example.Game();

@@ -60,11 +60,6 @@ public class RoundJobTests
 		return game.Run("show").Split('\n').Where(l => l.Contains(part)).Select(l => l.Substring(l.LastIndexOf(": ") + 2)).ToList();
 	}
 
-	static string Label(string path)
-	{
-		return Example.Game.Find(path).GetComponent<UILabel>().text;
-	}
-
 	static List<PlayFab.ClientModels.PlayerLeaderboardEntry> Leaderboard(string statistic)
 	{
 		List<PlayFab.ClientModels.PlayerLeaderboardEntry> rows = null;
@@ -107,13 +102,13 @@ public class RoundJobTests
 	{
 		Example.Game game = InGameLoop("--data", DataWithRushingYards("13:05", 12, 24));
 		Next(game, 2);
-		Assert.Matches("THIS ROUND WILL START IN\n00:29:[0-9][0-9]", Label("GameFeedPage/m_emptyFeedLabel"));
+		Assert.Matches("THIS ROUND WILL START IN\n00:29:[0-9][0-9]", JobTestSupport.Label("GameFeedPage/m_emptyFeedLabel"));
 
 		game.Run("wait 2200");
 		List<string> feed = Shown(game, "GameFeedCell(Clone)/m_cellLabel");
 		Assert.Equal(6, feed.Count); // the second snapshot of the same time slot is dropped
 		Assert.All(feed, line => Assert.EndsWith("[/b] RUSHED FOR 12 YARDS (+1.20 POINTS). ", line));
-		Assert.Equal("14.40", Label("GameFeedPage/m_totalPointsLabel")); // the latest totals score: 6 x 24 yards
+		Assert.Equal("14.40", JobTestSupport.Label("GameFeedPage/m_totalPointsLabel")); // the latest totals score: 6 x 24 yards
 		string me = PlayFabController.GetInstance().GetPlayFabID();
 		Assert.Equal(14.40, Math.Round(Leaderboard(Board).Single(row => row.PlayFabId == me).StatValue / 1e6, 2));
 		Assert.Equal(14.40, Math.Round(Leaderboard("0_20151018").Single(row => row.PlayFabId == me).StatValue / 1e6, 2));
@@ -201,7 +196,7 @@ public class RoundJobTests
 		EngineHost.SetMouse(new Vector3(300f, 420f, 0f), false);
 		NGUIHost.Press(swipe, false);
 		game.Run("wait 1");
-		Assert.Equal("GLOBAL", Label("LeaderBoardSwipeHandler/m_dataLocation"));
+		Assert.Equal("GLOBAL", JobTestSupport.Label("LeaderBoardSwipeHandler/m_dataLocation"));
 		game.Run("click LeaderBoardPage/m_globalButton");
 		game.Run("wait 11"); // cells made in the hidden list start at 0.00 when it shows; the next fetch fills them
 		Assert.True(Example.Game.Find("m_leaderBoardScrollView/m_globalGrid").activeInHierarchy);
@@ -214,10 +209,10 @@ public class RoundJobTests
 	public void G17_RoundEndGivesTheTopThreeAPrizeElseRoundCompletedAndLeavingTheVenueEndsTheRound()
 	{
 		Example.Game game = OnLeaderboard("--data", DataWithRushingYards("13:05", 35)); // 6 x 3.50 = 21.00: between Dana and Marco
-		Assert.Equal("21.00", Label("LeaderBoardPage/m_totalPointsLabel"));
+		Assert.Equal("21.00", JobTestSupport.Label("LeaderBoardPage/m_totalPointsLabel"));
 		game.Run("wait 2100");
 		Assert.Contains("page: PID_WINNINGPAGE CONGRATULATIONS!", game.Run("show"));
-		Assert.Equal("$10 POWER CARD", Label("CongratulationsPage/m_prizeLabel"));
+		Assert.Equal("$10 POWER CARD", JobTestSupport.Label("CongratulationsPage/m_prizeLabel"));
 		Assert.Equal(1, AppManager.Instance.lastWonPosition);
 		Assert.Empty(EngineHost.Exceptions);
 
@@ -243,7 +238,7 @@ public class RoundJobTests
 		Example.Game game = OnLeaderboard("--data", DataWithRushingYards("13:05", 50)); // 30.00: first
 		game.Run("wait 2100");
 		Assert.Contains("page: PID_WINNINGPAGE CONGRATULATIONS!", game.Run("show"));
-		Assert.Equal("$25 POWER CARD", Label("CongratulationsPage/m_prizeLabel"));
+		Assert.Equal("$25 POWER CARD", JobTestSupport.Label("CongratulationsPage/m_prizeLabel"));
 		Assert.Equal(178, Example.Game.Find("CongratulationsPage/m_QRCodeTexture").GetComponent<UITexture>().mainTexture.width);
 		game.Run("wait 10");
 		Assert.Contains("page: PID_WINNINGPAGE", game.Run("show")); // still pending
@@ -263,7 +258,7 @@ public class RoundJobTests
 		game.Run("wait 2100");
 		Assert.Equal(-1, AppManager.Instance.currentRound);
 		Assert.Contains("page: PID_WINNINGPAGE CONGRATULATIONS!", game.Run("show"));
-		Assert.Equal("00:00:00", Label("CongratulationsPage/m_timeLeftLabel"));
+		Assert.Equal("00:00:00", JobTestSupport.Label("CongratulationsPage/m_timeLeftLabel"));
 		game.Run("click CongratulationsPage/OnRedraftScreenBtnPress");
 		Assert.Contains("dialog: SESSION CLOSED | ALL MATCHES FOR THE DAY ARE OVER.", game.Run("show"));
 		Assert.Empty(EngineHost.Exceptions);
