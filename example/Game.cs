@@ -64,7 +64,7 @@ namespace Example
             int errors = EngineHost.Exceptions.Count;
             try
             {
-                Execute(a, output);
+                Execute(command, a, output);
             }
             catch (Exception e) when (e is FormatException || e is ArgumentException || e is OverflowException)
             {
@@ -76,7 +76,7 @@ namespace Example
             return output.ToString();
         }
 
-        void Execute(string[] a, StringBuilder output)
+        void Execute(string command, string[] a, StringBuilder output)
         {
             switch (a[0])
             {
@@ -117,7 +117,8 @@ namespace Example
                     if (Target(a, 1, output) is GameObject typed)
                     {
                         UIInput input = typed.GetComponent<UIInput>();
-                        string text = string.Join(" ", a.Skip(2));
+                        string rest = command.TrimStart().Substring(a[0].Length).TrimStart();
+                        string text = rest.Length > a[1].Length ? rest.Substring(a[1].Length + 1) : ""; // the text keeps its own spaces
                         if (input == null) output.AppendLine("no input: " + a[1]);
                         else input.value = text;
                         EngineHost.Frame();
@@ -275,7 +276,7 @@ namespace Example
 
         /// <summary>The object at PATH from the scene root ("DraftingPage/m_confirmBtn"). A segment may also name an
         /// object further down (the nearest one wins), so layout holders can be left out ("DraftingPage/m_playerCards.0")
-        /// and a page moved into the game-loop bar is still found by its name; a segment also matches its "(Clone)".
+        /// and a page moved into the game-loop bar is still found by its name; a segment also matches its "(Clone)" copies.
         /// Active objects win over hidden ones.</summary>
         public static GameObject Find(string path)
         {
@@ -314,7 +315,7 @@ namespace Example
 
         static bool Same(string name, string part)
         {
-            return name == part || name == part + "(Clone)";
+            return name == part || name.Replace("(Clone)", "") == part;
         }
 
         public static string PathOf(GameObject go)

@@ -176,9 +176,9 @@ public class RoundJobTests
 
 		UIInput input = Example.Game.Find("LeaderBoardPage/m_inputName").GetComponent<UIInput>();
 		Assert.Equal(me, input.value);
-		foreach (string wrong in new[] { "Bob", " Bobby" }) // the type command drops leading spaces
+		foreach (string wrong in new[] { "Bob", " Bobby" })
 		{
-			input.value = wrong;
+			game.Run("type LeaderBoardPage/m_inputName " + wrong);
 			game.Run("click LeaderBoardPage/OnEnterNameBtnClick");
 			Assert.True(Example.Game.Find("LeaderBoardPage/m_warningEnterName").activeInHierarchy);
 			Assert.Equal(me, input.value);
