@@ -421,6 +421,10 @@ public class AppManager : AutoSingletonManager<AppManager>
 
 	private void DealNewTeam()
 	{
+		if (m_masterPlayers.Count == 0) // no games today: nothing to deal
+		{
+			return;
+		}
 		m_dealtPlayers.Clear();
 		List<Player> team = new List<Player>();
 		for (int i = 0; i < Constants.kMaxDraftedPlayers; i++)
@@ -648,7 +652,7 @@ public class AppManager : AutoSingletonManager<AppManager>
 		}
 		int place = myPositionInLeaderboard + 1;
 		string suffix = (place % 100) / 10 == 1 ? "TH" : place % 10 == 1 ? "ST" : place % 10 == 2 ? "ND" : place % 10 == 3 ? "RD" : "TH";
-		lastGameSummery = "IN THE LAST ROUND YOU FINISHED " + place + suffix + " OVERALL AMONG ALL GAME ON FOOTBALL PLAYERS IN [b]" + (currentCity ?? string.Empty).ToUpper() + "[/b]."
+		lastGameSummery = "IN THE LAST ROUND YOU FINISHED " + place + suffix + " OVERALL AMONG ALL PLAYERS IN [b]" + (currentCity ?? string.Empty).ToUpper() + "[/b]."
 			+ "@YOUR TOP PLAYER WAS " + PlayerSummary(top) + " WHO, FINISHED THE GAME WITH [b]" + top.points.ToString("0.##") + " POINTS![/b]"
 			+ "@YOUR WORST PLAYER WAS " + PlayerSummary(worst) + " WHO, FINISHED THE GAME WITH [b]" + worst.points.ToString("0.##") + " POINTS[/b].";
 	}

@@ -3,7 +3,6 @@
  * reads back. Dictionaries and lists are written one "#" deeper by their own writers; any other
  * value is written as its text.
  */
-using System.Collections;
 using System.Collections.Generic;
 
 public partial class XmlParser
@@ -13,10 +12,6 @@ public partial class XmlParser
         if (value is Dictionary<string, object>)
         {
             return getStringFromDictionary((Dictionary<string, object>)value, delimiter);
-        }
-        else if (value is Hashtable)
-        {
-            return getStringFromDictionary(hashtableToDictionary<string, object>((Hashtable)value), delimiter);
         }
         else if (value is List<object>)
         {

@@ -110,6 +110,14 @@ public class AppManagerTests
 	}
 
 	[Fact]
+	public void ADayWithoutGamesDealsNothingAndHasNoRound()
+	{
+		AppManager app = Launch(Sunday.AddDays(2).AddHours(12), NewHome());
+		Assert.Equal(-1, app.currentRound);
+		Assert.Empty(app.draftedPlayerList);
+	}
+
+	[Fact]
 	public void AutoAssignHandsTheFreeStarsToTheBestRankedPlayersWithoutOne()
 	{
 		AppManager app = Launch(Sunday.AddHours(10), NewHome());
@@ -203,7 +211,7 @@ public class AppManagerTests
 		team[4].points = 0f;
 		app.myPositionInLeaderboard = 1;
 		app.ConstructLastGameSummary();
-		Assert.Equal("IN THE LAST ROUND YOU FINISHED 2ND OVERALL AMONG ALL GAME ON FOOTBALL PLAYERS IN [b]STARLIGHT ARCADE MANHATTAN[/b]."
+		Assert.Equal("IN THE LAST ROUND YOU FINISHED 2ND OVERALL AMONG ALL PLAYERS IN [b]STARLIGHT ARCADE MANHATTAN[/b]."
 			+ "@YOUR TOP PLAYER WAS TWO-STAR CAPTAIN RUNNING BACK [b]" + team[1].name.ToUpper() + "[/b] WHO, FINISHED THE GAME WITH [b]23.1 POINTS![/b]"
 			+ "@YOUR WORST PLAYER WAS KICKER [b]" + team[4].name.ToUpper() + "[/b] WHO, FINISHED THE GAME WITH [b]0 POINTS[/b].", app.lastGameSummery);
 

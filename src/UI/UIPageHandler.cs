@@ -114,8 +114,8 @@ namespace UI
 				toPage.gameObject.SetActive(true);
 			}
 			m_currentPage = toPage;
-			
 			toPage.OnEnter();
+			
 		}
 		
 		public bool IsShowingModalPage()

@@ -73,6 +73,5 @@ namespace UnityEngine
         public static void LogWarning(object message, Object context) { LogWarning(message); }
         public static void LogError(object message) { Console.WriteLine("Error: " + message); }
         public static void LogError(object message, Object context) { LogError(message + " (" + context + ")"); }
-        public static void LogException(Exception exception) { LogError(exception); }
     }
 }

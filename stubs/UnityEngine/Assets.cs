@@ -38,19 +38,14 @@ namespace UnityEngine
 
     public class AudioClip : Object { }
 
-    /// <summary>Plays nothing; counts plays and keeps the last clip played so a run can tell a sound was started.</summary>
+    /// <summary>Plays nothing; counts plays so a run can tell a sound was started.</summary>
     public class AudioSource : Behaviour
     {
         [SerializeField] AudioClip m_clip;
-        [SerializeField] bool m_mute;
         public int playCount;
-        public AudioClip lastPlayed;
 
         public AudioClip clip { get { return m_clip; } set { m_clip = value; } }
-        public bool mute { get { return m_mute; } set { m_mute = value; } }
-        public void Play() { Played(m_clip); }
-        public void PlayOneShot(AudioClip clip) { Played(clip); }
-        void Played(AudioClip c) { playCount++; lastPlayed = c; }
+        public void Play() { playCount++; }
     }
 
     /// <summary>Screen-aligned and unscaled: screen point (x, y) is world point (x - width/2, y - height/2) from the camera.</summary>

@@ -28,11 +28,10 @@ namespace UnityEngine
         public override string ToString() { return string.Format("RGBA({0}, {1}, {2}, {3})", r, g, b, a); }
     }
 
-    /// <summary>Unity's random numbers over a seedable System.Random.</summary>
+    /// <summary>Unity's random numbers over System.Random.</summary>
     public static class Random
     {
         static System.Random s_random = new System.Random();
-        public static void InitState(int seed) { s_random = new System.Random(seed); }
         public static float Range(float min, float max) { return min + (float)s_random.NextDouble() * (max - min); }
         public static int Range(int min, int max) { return max <= min ? min : s_random.Next(min, max); }
     }

@@ -16,7 +16,6 @@ namespace UnityEngine
         public static int touchCount { get { return s_touches.Length; } }
         public static Touch GetTouch(int index) { return s_touches[index]; }
         public static Vector3 mousePosition { get { return s_mousePosition; } }
-        public static bool GetMouseButton(int button) { return button == 0 && s_button; }
         public static bool GetMouseButtonDown(int button) { return button == 0 && s_buttonDown; }
         public static bool GetMouseButtonUp(int button) { return button == 0 && s_buttonUp; }
         public static bool GetKeyDown(KeyCode key) { return s_keysDown.Contains(key); }

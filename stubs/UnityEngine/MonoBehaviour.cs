@@ -53,7 +53,6 @@ namespace UnityEngine
         }
         public void CancelInvoke() { EngineHost.s_invokes.RemoveAll(i => i.owner == (object)this); }
         public void CancelInvoke(string methodName) { EngineHost.s_invokes.RemoveAll(i => i.owner == (object)this && i.name == methodName); }
-        public bool IsInvoking(string methodName) { return EngineHost.s_invokes.Exists(i => i.owner == (object)this && i.name == methodName); }
     }
 
     /// <summary>A running coroutine: a stack of routines (nested IEnumerators) and what it waits for.</summary>

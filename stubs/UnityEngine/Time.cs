@@ -10,13 +10,12 @@ namespace UnityEngine
         public static float time { get { return (float)s_time; } }
         public static float deltaTime { get { return s_deltaTime; } }
         public static float realtimeSinceStartup { get { return (float)s_realtime; } }
-        public static float timeScale { get; set; } = 1f;
         public static int frameCount { get { return s_frameCount; } }
 
         internal static void Advance(float dt)
         {
             s_frameCount++;
-            s_deltaTime = dt * timeScale;
+            s_deltaTime = dt;
             s_time += s_deltaTime;
             s_realtime += dt;
         }
@@ -25,7 +24,6 @@ namespace UnityEngine
             s_time = s_realtime = 0;
             s_deltaTime = 0f;
             s_frameCount = 0;
-            timeScale = 1f;
         }
     }
 }
