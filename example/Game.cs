@@ -1,6 +1,6 @@
 // The example's stand-in for the Unity player: it sets up the device (clock, data folder, location, network), the
 // stand-in servers' data, the scenes and prefabs, loads the splash scene, and then runs the player loop under
-// text commands: waits, taps, holds, drags, touches, typing, the back key, and a text "screen" (show).
+// text commands: waits, taps, holds, drags, touches, typing, the back key, a text "screen" (show) and positions (where).
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -22,7 +22,7 @@ namespace Example
         /// <summary>Resets the engine and starts the game with the command-line options (see README).</summary>
         public void Start(string[] options)
         {
-            string now = null, home = null, location = null, data = null;
+            string now = null, home = null, location = null, data = null, screen = "720x1280";
             bool offline = false;
             for (int i = 0; i < options.Length; i++)
             {
@@ -32,6 +32,7 @@ namespace Example
                 else if (o == "--home") home = Next();
                 else if (o == "--location") location = Next();
                 else if (o == "--data") data = Next();
+                else if (o == "--screen") screen = Next();
                 else if (o == "--offline") offline = true;
                 else throw new ArgumentException("unknown option " + o);
             }
@@ -46,8 +47,10 @@ namespace Example
             ResetStatics();
             Quit = false;
             EngineHost.SetDataPath(HomeDir);
-            if (now != null)
-                EngineHost.DeviceClock = DateTime.ParseExact(now, new[] { "yyyy-MM-ddTHH:mm", "yyyy-MM-ddTHH:mm:ss" }, CultureInfo.InvariantCulture, DateTimeStyles.None);
+            string[] size = screen.Split('x');
+            EngineHost.SetScreen(int.Parse(size[0], CultureInfo.InvariantCulture), int.Parse(size[1], CultureInfo.InvariantCulture));
+            DateTime start = now == null ? DateTime.Now : DateTime.ParseExact(now, new[] { "yyyy-MM-ddTHH:mm", "yyyy-MM-ddTHH:mm:ss" }, CultureInfo.InvariantCulture, DateTimeStyles.None);
+            AppManager.deviceClock = () => start.AddSeconds(Time.realtimeSinceStartup); // the device's clock runs with the engine's
             SetLocation(location ?? DefaultVenue());
             EngineHost.SetReachability(offline ? NetworkReachability.NotReachable : NetworkReachability.ReachableViaLocalAreaNetwork);
             WebServices.Install();
@@ -98,6 +101,7 @@ namespace Example
                     if (Target(a, 1, output) is GameObject held)
                     {
                         NGUIHost.Press(held, true);
+                        if (a.Length > 3) NGUIHost.Drag(held, new Vector2(Number(a, 3), Number(a, 4))); // a finger that moves while held
                         EngineHost.Run(Number(a, 2));
                         NGUIHost.Press(held, false);
                         EngineHost.Frame();
@@ -138,6 +142,10 @@ namespace Example
                     break;
                 case "show":
                     Show(output);
+                    break;
+                case "where":
+                    if (Target(a, 1, output) is GameObject placed)
+                        output.AppendLine(PathOf(placed) + ": position " + placed.transform.localPosition + " scale " + placed.transform.localScale);
                     break;
                 case "quit":
                     Quit = true;

@@ -53,6 +53,7 @@ namespace Example
             ["LeaderBoardPage.m_localGrid"] = "m_leaderBoardScrollView", ["LeaderBoardPage.m_globalGrid"] = "m_leaderBoardScrollView",
             ["GameFeedInfoHandler.m_gridGameFeed"] = "m_GameFeedScrollView",
             ["UINavigationBar.m_scrollGridTrans"] = "#m_scrollView", ["UINavigationBar.m_grid"] = "#m_scrollView",
+            ["UINavigationBar.m_pageTitleLabel"] = "m_TitleBarGO",
             ["ProTipsController.m_scrollContainer"] = "m_scrollView",
             ["PopupTutorialNavHandler.m_centerOnChild"] = "m_scrollView", ["PopupTutorialNavHandler.m_navigatePages"] = "m_centerOnChild",
             ["TuitorialPageHandler.m_centerOnChild"] = "m_scrollView",
@@ -80,6 +81,15 @@ namespace Example
             "RoundToEndDialogue.OnIgnoreBtnClicked", "RoundToEndDialogue.OnNoBtnClicked", "RoundToEndDialogue.OnOkBtnClicked",
             "RoundToEndDialogue.OnYesBtnClicked", "TutorialPage.OnIgnoreBtnBtnClick", "TutorialPartsPage.OnIgnoreBtnBtnClick",
             "UINavigationBar.onNextBtnClick", "UINavigationBar.onPrevBtnClick",
+        };
+
+        // handlers the scene wires to an object of the script's own field rather than to a button of their own; "-"
+        // for one wired in Wire
+        static readonly Dictionary<string, string> HandlerFields = new Dictionary<string, string>
+        {
+            ["DraftLobbyPage.OnDraftNewTeamBtnClick"] = "m_draftNewTeam", ["DraftLobbyPage.OnKeepOldTeamBtnClick"] = "m_keepOldTeam",
+            ["DraftLobbyPage.OnReedemBtnClick"] = "m_redeemBtn", ["TodaysPrizePage.OnCloseBtnClick"] = "m_closeBtn",
+            ["HowToPlayPage.OnCloseBtnClick"] = "-",
         };
 
         // where a handler's button goes when not on the script's own object
@@ -177,7 +187,6 @@ namespace Example
                 typeof(TutorialPage), typeof(TutorialPartsPage), typeof(HomePage), typeof(LaunchPage),
                 typeof(DraftLobbyPage), typeof(DraftingPage), typeof(GameLoopNavigationBar), typeof(SettingsPage),
                 typeof(RoosterPage), typeof(GameFeedPage), typeof(LeaderBoardPage), typeof(CongratulationsPage),
-                typeof(DetailSummarySwipeHandler),
             };
             foreach (Type t in tops) Top(t, null);
             ((HomePage)m_top[typeof(HomePage)]).isStartPage = true;
@@ -196,6 +205,7 @@ namespace Example
                 (UI.UIPageBase)m_top[typeof(SettingsPage)], (UI.UIPageBase)m_top[typeof(RoosterPage)],
                 (UI.UIPageBase)m_top[typeof(GameFeedPage)], (UI.UIPageBase)m_top[typeof(LeaderBoardPage)],
             };
+            bar.m_scrollGridTrans.GetComponent<UIGrid>().cellWidth = DesignWidth; // a page a cell
 
             // a card page's draft and detailed layouts; the cards stay active in both (the held card zooms out of
             // the draft row, the others hide by alpha)
@@ -228,9 +238,13 @@ namespace Example
             // the prize's QR code shows on the winning page
             m_top[typeof(QRCodeManager)].transform.parent = m_top[typeof(CongratulationsPage)].transform;
 
-            var swipeDetail = (DetailSummarySwipeHandler)m_top[typeof(DetailSummarySwipeHandler)];
-            swipeDetail.m_draftingPage = (CardDisplayPage)m_top[typeof(DraftingPage)];
-            swipeDetail.m_coverflowVC = feed.m_cardViewController.m_mainController.m_coverflowViewController;
+            // each card page swipes its own zoomed card's stat box, while the page shows
+            foreach (Type t in new[] { typeof(DraftingPage), typeof(RoosterPage) })
+            {
+                var swipeDetail = (DetailSummarySwipeHandler)Add(Child("DetailSummarySwipeHandler", m_top[t].transform), typeof(DetailSummarySwipeHandler));
+                swipeDetail.m_draftingPage = (CardDisplayPage)m_top[t];
+                swipeDetail.m_coverflowVC = feed.m_cardViewController.m_mainController.m_coverflowViewController;
+            }
 
             // the drafting page's pro tips, the how-to-play carousel whose close button the settings page shows
             var drafting = (DraftingPage)m_top[typeof(DraftingPage)];
@@ -240,6 +254,7 @@ namespace Example
             tuto.m_scrollView = howTo.m_scrollView;
             Build(tuto, 1);
             ((SettingsPage)m_top[typeof(SettingsPage)]).m_tuitorialCloseButton = tuto.m_closeButton;
+            UIEventListener.Get(tuto.m_closeButton).onClick += go => howTo.OnCloseBtnClick();
 
             // popup tutorial types in the order of ePopupTutorialType; the app overview has eight pages
             var popup = (PopupTutorialPage)m_top[typeof(PopupTutorialPage)];
@@ -653,7 +668,7 @@ namespace Example
             if (c is ProTipsController)
             {
                 Transform container = Child("m_scrollContainer", Child("m_scrollView", go.transform).transform).transform;
-                Add(container.gameObject, typeof(UICenterOnChild));
+                ((UICenterOnChild)Add(container.gameObject, typeof(UICenterOnChild))).nextPageThreshold = 10f; // pages: the dots hear each tip centred
                 Add(container.gameObject, typeof(UIGrid));
                 Add(container.gameObject, typeof(UIPageControlSync));
                 for (int i = 0; i < 4; i++) Add(Child("tip." + i, container), typeof(UILabel));
@@ -704,6 +719,8 @@ namespace Example
                 ParameterInfo[] ps = m.GetParameters();
                 if (ps.Length > 1 || (ps.Length == 1 && ps[0].ParameterType != typeof(GameObject))) continue;
                 if (Registered.Contains(m.DeclaringType.Name + "." + m.Name)) continue;
+                string field = Lookup(HandlerFields, t, m.Name);
+                if (field == "-") continue;
 
                 Transform parent = c.transform;
                 string where = Lookup(HandlerParents, t, m.Name) ?? Lookup(Parents, t, "*");
@@ -714,7 +731,7 @@ namespace Example
                     object pv = pf?.GetValue(c);
                     parent = (pv as GameObject)?.transform ?? (pv as Component)?.transform ?? parent;
                 }
-                GameObject button = Named(m.Name, parent);
+                GameObject button = field != null ? (GameObject)t.GetField(field).GetValue(c) : Named(m.Name, parent);
                 Add(button, typeof(BoxCollider));
                 Add(button, typeof(UIButton));
                 MethodInfo method = m;

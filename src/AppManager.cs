@@ -3,7 +3,8 @@
  * splash screen) and survives scene loads. It keeps the game clock, loads today's schedule and
  * players from the feeds, finds the venue, deals the six players, runs the round state machine on
  * the TimeSlots windows, polls live statistics during a round, saves the game to lastgameinfo.txt
- * and restores it after a restart, and hands the back key to the open dialog or the current page.
+ * and restores it after a restart, and hands the back key to the open dialog, the overlay shown or
+ * the current page.
  */
 using UnityEngine;
 using System;
@@ -21,6 +22,9 @@ public class AppManager : AutoSingletonManager<AppManager>
 	public static event Action<float> OnUpdateScore;
 	public static event Action OnDraftSelectionComplete;
 	public static event Action OnOutOfZenmeTroLocation;
+
+	// The device clock that currentTime starts from; a host without a settable clock points it elsewhere.
+	public static Func<DateTime> deviceClock = () => DateTime.Now;
 
 	public eAppState appState;
 	public DateTime currentTime { get; private set; }
@@ -66,7 +70,7 @@ public class AppManager : AutoSingletonManager<AppManager>
 
 	public override void InitManager()
 	{
-		currentTime = EngineHost.DeviceClock; // the device clock
+		currentTime = deviceClock();
 		appState = eAppState.eAppState_unknown;
 		currentRound = -1;
 		remainingTimeInSecs = -1;
@@ -94,6 +98,10 @@ public class AppManager : AutoSingletonManager<AppManager>
 			{
 				PopupDialoguePage.instance.BackButtonHandler();
 			}
+			else if (GetShowingOverlay() != null)
+			{
+				GetShowingOverlay().BackButtonHandler();
+			}
 			else if (UIPageHandler.GetInstance().GetCurrentPage() != null)
 			{
 				UIPageHandler.GetInstance().GetCurrentPage().BackButtonHandler();
@@ -106,6 +114,32 @@ public class AppManager : AutoSingletonManager<AppManager>
 		}
 		UpdateRoundState();
 		SaveGameInfo();
+	}
+
+	// The overlay shown over the current page, which takes the back key before the page.
+	private UIPageBase GetShowingOverlay()
+	{
+		if (PopupTutorialPage.instance != null && PopupTutorialPage.instance.IsShowing())
+		{
+			return PopupTutorialPage.instance;
+		}
+		if (TutorialPage.instance != null && TutorialPage.instance.IsShowing())
+		{
+			return TutorialPage.instance;
+		}
+		if (HowToPlayPage.instance != null && HowToPlayPage.instance.IsShowing())
+		{
+			return HowToPlayPage.instance;
+		}
+		if (CreditsPage.instance != null && CreditsPage.instance.IsShowing())
+		{
+			return CreditsPage.instance;
+		}
+		if (TodaysPrizePage.instance != null && TodaysPrizePage.instance.IsShowing())
+		{
+			return TodaysPrizePage.instance;
+		}
+		return null;
 	}
 
 	// The two timed changes: the draft deadline locks the team, the end of the round opens the next draft.
@@ -666,6 +700,8 @@ public class AppManager : AutoSingletonManager<AppManager>
 	// Ends the round and reloads the UI scene, whose launch page routes to the prize or the lobby.
 	public void ResetAppForNextRound()
 	{
+		int remaining;
+		currentRound = AutoSingletonManager<TimeManager>.Instance.GetNextJoinableRound(currentTime, out remaining); // the round end and the venue notice may each have moved it on
 		CancelPlayerStatsFetch();
 		UnsubscribeAllEventListeners();
 		appState = eAppState.eAppState_draftPlayers;

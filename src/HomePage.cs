@@ -47,6 +47,8 @@ public class HomePage : UIPageBase
 
 	void Start()
 	{
+		AutoSingletonManager<AudioManager>.Instance.muteAudio= PlayerPrefs.GetInt("muteaudio",0)==0?false:true;
+		UpdateSoundBtnSprite();
 		if(AutoSingletonManager<AppManager>.Instance.hasBeenToHomeOnce)
 		{
 			UIPageHandler.GetInstance().GotoPageWithPageID(UIConstants.ePageIDs.PID_HOMEPAGE,UIConstants.ePageIDs.PID_LAUNCHPAGE);
@@ -62,8 +64,6 @@ public class HomePage : UIPageBase
 			AutoSingletonManager<OneSignalController>.Instance.Init();
 			
 		}
-		AutoSingletonManager<AudioManager>.Instance.muteAudio= PlayerPrefs.GetInt("muteaudio",0)==0?false:true;
-		UpdateSoundBtnSprite();
 
 	}
 

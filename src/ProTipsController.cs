@@ -26,6 +26,7 @@ public class ProTipsController : MonoBehaviour
 
 	List<Transform> m_proTips;
 	int m_proTipsCount;
+	ProTipScreen m_screen;
 
 	string[] kProTips ={
 							"Tap each card once to keep a player; tap twice to discard that player.",
@@ -69,7 +70,7 @@ public class ProTipsController : MonoBehaviour
 
 		m_scrollView.onDragStarted += this.DragStartHandler;
 		m_centerOnChild.onFinished += this.DragFinishHandler;
-		UpdateProTips (ProTipScreen.kDraftScreen);
+		UpdateProTips (m_screen);
 	}
 
 	void OnEnable()
@@ -118,6 +119,7 @@ public class ProTipsController : MonoBehaviour
 
 	public void UpdateProTips(ProTipScreen screen)
 	{
+		m_screen = screen;
 		for (int i = 0; i < m_proTipsCount; i++) {
 			UILabel label = m_proTips[i].GetComponent<UILabel>();
 

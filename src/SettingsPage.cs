@@ -40,7 +40,9 @@ public class SettingsPage : UIPageBase {
     }
 
     public override void Prepare()
-    {}
+    {
+        UpdateSoundBtnSprite();
+    }
 
     public override void ActivateEventHandler(bool activate)
     {

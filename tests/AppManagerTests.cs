@@ -51,7 +51,7 @@ public class AppManagerTests
 		WebServices.Install();
 		Environment.SetEnvironmentVariable("FEED_DATA", ExampleData());
 		EngineHost.SetDataPath(home);
-		EngineHost.DeviceClock = now;
+		AppManager.deviceClock = () => now;
 		EngineHost.SetLocation(true, 40.7505f, -73.9934f);
 		UIPageHandler.GetInstance().Destroy();
 		Page(UIConstants.ePageIDs.PID_HOMEPAGE, true);
@@ -224,7 +224,7 @@ public class AppManagerTests
 	}
 
 	[Fact]
-	public void BackKeyGoesToTheOpenDialogElseToTheCurrentPage()
+	public void BackKeyGoesToTheOpenDialogThenTheOverlayShownThenTheCurrentPage()
 	{
 		EngineHost.Reset();
 		UIPageHandler.GetInstance().Destroy();
@@ -248,6 +248,17 @@ public class AppManagerTests
 		EngineHost.PressKey(KeyCode.Escape);
 		EngineHost.Frame();
 		Assert.Equal(1, oks);
+		Assert.Equal(0, page.backs);
+
+		GameObject credits = new GameObject("Credits");
+		credits.SetActive(false);
+		credits.AddComponent<CreditsPage>().m_closeBtn = new GameObject("close");
+		credits.SetActive(true);
+		CreditsPage.instance.ShowCredits();
+		EngineHost.Frame();
+		EngineHost.PressKey(KeyCode.Escape);
+		EngineHost.Frame();
+		Assert.False(CreditsPage.instance.IsShowing());
 		Assert.Equal(0, page.backs);
 
 		EngineHost.Frame();

@@ -34,7 +34,7 @@ public class HomeAndDraftJobTests
 
 	static void ToDrafting(Example.Game game)
 	{
-		Run(game, "click DraftLobbyPage/OnDraftNewTeamBtnClick", "wait 3", "click OnContinueBtnClick");
+		Run(game, "click DraftLobbyPage/m_draftNewTeam", "wait 3", "click OnContinueBtnClick");
 	}
 
 	static void Tap(Example.Game game, params int[] cards)
@@ -140,12 +140,13 @@ public class HomeAndDraftJobTests
 		Assert.Equal(0, PlayerPrefs.GetInt("muteaudio"));
 		Assert.Equal(sounds + 1, audio.playCount);
 
-		Run(game, "click HomePage/OnPlayGameBtnClick", "wait 3");
+		Run(game, "click HomePage/OnSoundBtnClick", "click HomePage/OnPlayGameBtnClick", "wait 3");
 		ToGameLoop(game);
 		game.Run("click OnContinueBtnClick");
+		Assert.Equal("sound_off", Example.Game.Find("SettingsPage/m_soundBtnSprite").GetComponent<UISprite>().spriteName); // muted on Home
 		game.Run("click SettingsPage/OnSoundBtnClick");
-		Assert.Equal("sound_off", Example.Game.Find("SettingsPage/m_soundBtnSprite").GetComponent<UISprite>().spriteName);
-		Assert.Equal(1, PlayerPrefs.GetInt("muteaudio"));
+		Assert.Equal("sound_on", Example.Game.Find("SettingsPage/m_soundBtnSprite").GetComponent<UISprite>().spriteName);
+		Assert.Equal(0, PlayerPrefs.GetInt("muteaudio"));
 		Assert.Empty(EngineHost.Exceptions);
 	}
 
@@ -164,7 +165,7 @@ public class HomeAndDraftJobTests
 		Assert.DoesNotContain("tutorial:", game.Run("show"));
 		Assert.Equal(1, PlayerPrefs.GetInt("ePopupTutorialType_gameIntroduction"));
 
-		Run(game, "click HomePage/OnPlayGameBtnClick", "wait 3", "click DraftLobbyPage/OnDraftNewTeamBtnClick", "wait 3");
+		Run(game, "click HomePage/OnPlayGameBtnClick", "wait 3", "click DraftLobbyPage/m_draftNewTeam", "wait 3");
 		Assert.Contains("tutorial: DRAFTING", game.Run("show"));
 		game.Run("click OnContinueBtnClick");
 		Tap(game, 0, 1, 2, 3, 4, 5, 5);
@@ -212,9 +213,9 @@ public class HomeAndDraftJobTests
 		game.Run("wait 2");
 		Assert.NotEqual(countdown, JobTestSupport.Label("DraftLobbyPage/m_remaingTime"));
 
-		Run(game, "set net off", "click DraftLobbyPage/OnDraftNewTeamBtnClick");
+		Run(game, "set net off", "click DraftLobbyPage/m_draftNewTeam");
 		Assert.Contains("dialog: UNABLE TO CONNECT", game.Run("show"));
-		Run(game, "click PopupDialoguePage/m_okBtn", "set net on", "click DraftLobbyPage/OnKeepOldTeamBtnClick", "wait 1");
+		Run(game, "click PopupDialoguePage/m_okBtn", "set net on", "click DraftLobbyPage/m_keepOldTeam", "wait 1");
 		Assert.Equal("NAME YOUR CAPTAINS!", JobTestSupport.Label("DraftingPage/m_draftTitle")); // the first draft keeps a team: straight to captains
 
 		game = ToLobby();
@@ -223,11 +224,11 @@ public class HomeAndDraftJobTests
 		Assert.Equal(6, CardNames("DraftingPage").Distinct().Count(name => name.Length > 0));
 
 		game = ToLobby("--location", "off");
-		game.Run("click DraftLobbyPage/OnDraftNewTeamBtnClick");
+		game.Run("click DraftLobbyPage/m_draftNewTeam");
 		Assert.Contains("dialog: LOCATION NOT FOUND", game.Run("show"));
 
 		game = JobTestSupport.Start("--now", "2015-10-18T23:00"); // all rounds of the day are over
-		Run(game, "wait 5", "click OnContinueBtnClick", "click HomePage/OnPlayGameBtnClick", "wait 3", "click DraftLobbyPage/OnDraftNewTeamBtnClick");
+		Run(game, "wait 5", "click OnContinueBtnClick", "click HomePage/OnPlayGameBtnClick", "wait 3", "click DraftLobbyPage/m_draftNewTeam");
 		Assert.Contains("dialog: SESSION CLOSED", game.Run("show"));
 		Assert.Empty(EngineHost.Exceptions);
 	}
@@ -274,12 +275,7 @@ public class HomeAndDraftJobTests
 		Example.Game game = ToLobby();
 		ToDrafting(game);
 		game.Run("wait 2");
-		GameObject card = Example.Game.Find("DraftingPage/m_playerCards.2");
-		NGUIHost.Press(card, true);
-		NGUIHost.Drag(card, new Vector2(30f, 0f)); // moved: no hold
-		EngineHost.Run(0.7f);
-		NGUIHost.Press(card, false);
-		game.Run("wait 1");
+		Run(game, "hold DraftingPage/m_playerCards.2 0.7 30 0", "wait 1"); // moved: no hold
 		Assert.False(Shown("DraftingPage/m_DetailedCards.2"));
 
 		Run(game, "hold DraftingPage/m_playerCards.2 0.6", "wait 1");
@@ -305,6 +301,15 @@ public class HomeAndDraftJobTests
 		Assert.False(Shown("DraftingPage/m_DetailedCards.3"));
 		Assert.True(Shown("DraftingPage/m_playerCards.2"));
 		Assert.Empty(EngineHost.Exceptions);
+
+		game = ToLobby(); // the roster's zoomed card swipes its own stat box
+		ToGameLoop(game);
+		Run(game, "click OnContinueBtnClick", "click GameLoopNavigationBar/m_nextBtnGO", "wait 1", "hold RoosterPage/m_playerCards.2 0.6", "wait 1");
+		statBox = Example.Game.Find("RoosterPage/m_DetailedCards.2/StatBox");
+		NGUIHost.Press(statBox, true);
+		Run(game, "touch 400 200 Began", "touch 250 200 Ended", "wait 1");
+		NGUIHost.Press(statBox, false);
+		Assert.Equal(1, statBox.transform.parent.GetComponent<DetailSummaryPageHandler>().m_swipeCounter);
 	}
 
 	[Fact]
@@ -325,6 +330,10 @@ public class HomeAndDraftJobTests
 		Assert.DoesNotContain("TAP TWICE TO DISCARD", captainTips);
 		Assert.Contains("STAR", captainTips);
 		Assert.Empty(EngineHost.Exceptions);
+
+		game = ToLobby(); // the old team kept on a first visit opens the captain screen before the ticker starts
+		Run(game, "click DraftLobbyPage/m_keepOldTeam", "wait 3", "click OnContinueBtnClick", "wait 1");
+		Assert.StartsWith("TAP A PLAYER CARD TO ASSIGN ONE CAPTAIN STAR", JobTestSupport.Label("ProTipsController/tip.0"));
 	}
 
 	[Fact]

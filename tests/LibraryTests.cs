@@ -19,7 +19,7 @@ public class LibraryTests
 		WebServices.Install();
 		Environment.SetEnvironmentVariable("FEED_DATA", AppManagerTests.ExampleData());
 		EngineHost.SetDataPath(AppManagerTests.NewHome());
-		EngineHost.DeviceClock = now;
+		AppManager.deviceClock = () => now;
 		AutoSingletonManager<AppManager>.InitInstance(true);
 	}
 

@@ -41,7 +41,7 @@ public class RoundJobTests
 		Example.Game game = JobTestSupport.Start(options);
 		foreach (string command in new[]
 		{
-			"wait 5", "click HomePage/OnPlayGameBtnClick", "wait 2", "click OnContinueBtnClick", "click DraftLobbyPage/OnDraftNewTeamBtnClick",
+			"wait 5", "click HomePage/OnPlayGameBtnClick", "wait 2", "click OnContinueBtnClick", "click DraftLobbyPage/m_draftNewTeam",
 			"wait 2", "click OnContinueBtnClick", "click DraftingPage/m_playerCards.0", "click DraftingPage/m_playerCards.1",
 			"click DraftingPage/m_playerCards.2", "click DraftingPage/m_playerCards.3", "click DraftingPage/m_playerCards.4",
 			"click DraftingPage/m_playerCards.5", "click DraftingPage/m_confirmBtn", "click PopupDialoguePage/m_yesBtn", "wait 2",
@@ -173,6 +173,9 @@ public class RoundJobTests
 		Example.Game game = OnLeaderboard("--data", DataWithRushingYards("13:05", 12));
 		string me = "Player " + PlayFabController.GetInstance().GetPlayFabID().Substring(0, 5);
 		Assert.Equal(new[] { "Dana Reyes 24.50 POINTS", "Marco Lind 18.25 POINTS", me + " 7.20 POINTS" }, Rows("m_leaderBoardScrollView/m_localGrid"));
+		Transform local = Example.Game.Find("m_leaderBoardScrollView/m_localGrid").transform;
+		Assert.Equal(new[] { 2, 0 }, new[] { 0, 1 }.Select(row => local.GetChild(row).GetComponent<LeaderBoardCell>().m_playerCards[0]
+			.m_scoreInfoUI.m_captainStars.Count(star => star.spriteName == "star_big"))); // each row's own first card: Dana's two stars, Marco's none
 
 		UIInput input = Example.Game.Find("LeaderBoardPage/m_inputName").GetComponent<UIInput>();
 		Assert.Equal(me, input.value);
@@ -190,11 +193,7 @@ public class RoundJobTests
 		Assert.Equal("Bobby", PlayerPrefs.GetString("playername"));
 		Assert.Equal("Bobby 7.20 POINTS", Rows("m_leaderBoardScrollView/m_localGrid")[2]);
 
-		GameObject swipe = Example.Game.Find("LeaderBoardPage/LeaderBoardSwipeHandler");
-		EngineHost.SetMouse(new Vector3(500f, 400f, 0f), true);
-		NGUIHost.Press(swipe, true);
-		EngineHost.SetMouse(new Vector3(300f, 420f, 0f), false);
-		NGUIHost.Press(swipe, false);
+		game.Run("drag LeaderBoardPage/LeaderBoardSwipeHandler -200 20");
 		game.Run("wait 1");
 		Assert.Equal("GLOBAL", JobTestSupport.Label("LeaderBoardSwipeHandler/m_dataLocation"));
 		game.Run("click LeaderBoardPage/m_globalButton");
@@ -210,7 +209,9 @@ public class RoundJobTests
 	{
 		Example.Game game = OnLeaderboard("--data", DataWithRushingYards("13:05", 35)); // 6 x 3.50 = 21.00: between Dana and Marco
 		Assert.Equal("21.00", JobTestSupport.Label("LeaderBoardPage/m_totalPointsLabel"));
+		AudioManager.Instance.muteAudio = true;
 		game.Run("wait 2100");
+		Assert.True(AudioManager.Instance.muteAudio); // still muted after the UI scene reloads
 		Assert.Contains("page: PID_WINNINGPAGE CONGRATULATIONS!", game.Run("show"));
 		Assert.Equal("$10 POWER CARD", JobTestSupport.Label("CongratulationsPage/m_prizeLabel"));
 		Assert.Equal(1, AppManager.Instance.lastWonPosition);
@@ -221,13 +222,13 @@ public class RoundJobTests
 		Assert.Contains("dialog: ROUND COMPLETED | YOU DID NOT WIN ANY PRIZES IN THIS ROUND. KEEP PLAYING TO WIN PRIZES | OK", game.Run("show"));
 		Assert.False(AppManager.Instance.hasWonPrize);
 
-		game = OnLeaderboard("--data", DataWithRushingYards("13:05", 35));
+		game = OnLeaderboard("--data", DataWithRushingYards("13:05"));
 		game.Run("set location 39.0,-100.0");
-		game.Run("wait 61");
+		game.Run("wait 2100"); // the round ends while the notice is open
 		Assert.Contains("dialog: VISIT STARLIGHT ARCADE | PLEASE VISIT YOUR NEAREST STARLIGHT ARCADE TO PLAY THIS GAME! | OK", game.Run("show"));
 		game.Run("click PopupDialoguePage/m_okBtn");
 		game.Run("wait 2");
-		Assert.Equal(1, AppManager.Instance.currentRound);
+		Assert.Equal(1, AppManager.Instance.currentRound); // the next round that can still be joined
 		Assert.Contains("page: PID_DRAFTLOBBYPAGE", game.Run("show"));
 		Assert.Empty(EngineHost.Exceptions);
 	}
@@ -287,7 +288,7 @@ public class RoundJobTests
 		game.Run("wait 1");
 		Assert.Equal("WINNING PRIZES!", tutorial.m_title.text);
 		Assert.True(tutorial.m_closeButton.activeSelf);
-		game.Run("click m_howtoPlayHolder/OnCloseBtnClick");
+		game.Run("click TuitorialPageHandler/m_closeButton");
 		Assert.False(HowToPlayPage.instance.IsShowing());
 
 		game.Run("click HomePage/OnCreditsBtnClick");
@@ -296,7 +297,7 @@ public class RoundJobTests
 		Assert.False(CreditsPage.instance.IsShowing());
 		game.Run("click HomePage/OnTodaysPrizeBtnClick");
 		Assert.True(TodaysPrizePage.instance.gameObject.activeSelf);
-		game.Run("click TodaysPrizePage/OnCloseBtnClick");
+		game.Run("click TodaysPrizePage/m_closeBtn");
 		Assert.False(TodaysPrizePage.instance.gameObject.activeSelf);
 		Assert.Empty(EngineHost.Exceptions);
 	}
@@ -310,7 +311,7 @@ public class RoundJobTests
 		Assert.True(DataFetchingIndicator.GetInstance().Isactive()); // while the feeds load
 		game.Run("wait 2");
 		Assert.False(DataFetchingIndicator.GetInstance().Isactive());
-		foreach (string command in new[] { "click OnContinueBtnClick", "click DraftLobbyPage/OnDraftNewTeamBtnClick", "wait 2", "click OnContinueBtnClick" })
+		foreach (string command in new[] { "click OnContinueBtnClick", "click DraftLobbyPage/m_draftNewTeam", "wait 2", "click OnContinueBtnClick" })
 		{
 			game.Run(command);
 		}
@@ -341,30 +342,25 @@ public class RoundJobTests
 	{
 		Example.Game game = null;
 		float[] iconScales = new float[2];
-		try
+		string[] screens = { "768x1024", "720x1280" }; // 1024 and 1365 units tall at 768 wide
+		for (int i = 0; i < 2; i++)
 		{
-			int[] widths = { 768, 720 }; // 1024 and 1365 units tall at 768 wide
-			for (int i = 0; i < 2; i++)
-			{
-				game = JobTestSupport.Start();
-				EngineHost.SetScreen(widths[i], i == 0 ? 1024 : 1280);
-				game.Run("wait 5");
-				iconScales[i] = Example.Game.Find("HomePage/m_gameIcon").transform.localScale.y;
-			}
-		}
-		finally
-		{
-			EngineHost.SetScreen(720, 1280);
+			game = JobTestSupport.Start("--screen", screens[i]);
+			game.Run("wait 5");
+			iconScales[i] = Example.Game.Find("HomePage/m_gameIcon").transform.localScale.y;
 		}
 		Assert.Equal(1f, iconScales[0], 3);
 		Assert.Equal(1365f / 1024f, iconScales[1], 3);
 
-		foreach (string command in new[] { "click HomePage/OnPlayGameBtnClick", "wait 2", "click OnContinueBtnClick", "click DraftLobbyPage/OnDraftNewTeamBtnClick", "wait 2" })
+		foreach (string command in new[] { "click HomePage/OnPlayGameBtnClick", "wait 2", "click OnContinueBtnClick", "click DraftLobbyPage/m_draftNewTeam", "wait 2" })
 		{
 			game.Run(command);
 		}
 		UIPageControl dots = Example.Game.Find("ProTipsController/PageControl").GetComponent<UIPageControl>();
 		Assert.Equal(4, dots.steps);
+		game.Run("wait 2.5");
+		Assert.NotEqual(0, dots.value); // the dots follow the tip shown
+		Assert.Equal("tip." + dots.value, Example.Game.Find("ProTipsController/m_scrollContainer").GetComponent<UICenterOnChild>().centeredObject.name);
 		Assert.True(Example.Game.Find("ProTipsController/m_scrollContainer").GetComponent<UIPageControlSync>().enabled);
 
 		GameObject list = new GameObject("list");
@@ -419,7 +415,7 @@ public class RoundJobTests
 		{
 			Example.Game game = InGameLoop();
 			game.Run("click SettingsPage/OnHowtoPlayBtnClick");
-			game.Run("click m_howtoPlayHolder/OnCloseBtnClick");
+			game.Run("click TuitorialPageHandler/m_closeButton");
 			Next(game, 3);
 			game.Run("wait 1850"); // 13:01, the round's data fetched
 		}

@@ -30,12 +30,19 @@ public class XmlParserTests
 		Dictionary<string, object> loaded = null;
 		Assert.True(parser.loadFromPathFromNonResourceFolder(path, ref loaded, encoded));
 		Assert.Equal(encoded, !File.ReadAllText(path).Contains("two"));
-		Assert.Equal(1, loaded["a"]);
-		Assert.Equal(true, loaded["e"]);
-		Dictionary<string, object> b = (Dictionary<string, object>)loaded["b"];
-		Assert.Equal("two", b["c"]);
-		Assert.Equal(new List<object> { 1, 2 }, (List<object>)b["d"]);
-		File.Delete(path);
+		Dictionary<string, object> fromResources = null; // the same file shipped as a resource
+		string resource = Path.Combine(AppContext.BaseDirectory, "Resources", Path.GetFileName(path));
+		File.Move(path, resource);
+		Assert.True(parser.loadFromResourceFolder(Path.GetFileName(path), ref fromResources, encoded));
+		File.Delete(resource);
+		foreach (Dictionary<string, object> each in new[] { loaded, fromResources })
+		{
+			Assert.Equal(1, each["a"]);
+			Assert.Equal(true, each["e"]);
+			Dictionary<string, object> b = (Dictionary<string, object>)each["b"];
+			Assert.Equal("two", b["c"]);
+			Assert.Equal(new List<object> { 1, 2 }, (List<object>)b["d"]);
+		}
 	}
 
 	[Fact]

@@ -33,7 +33,7 @@ public static class NGUIHost
     {
         if (!Reachable(go)) return;
         bool held = s_pressed == go;
-        if (!held) { Begin(go); Send(go, "OnPress", true); }
+        if (!held) { Begin(go); MovePointer(); Send(go, "OnPress", true); }
         Send(go, "OnDragStart", null);
         float length = Mathf.Sqrt(delta.x * delta.x + delta.y * delta.y);
         int steps = Mathf.Max(1, (int)System.Math.Ceiling(length / DragStep));
@@ -42,10 +42,17 @@ public static class NGUIHost
         {
             Vector2 p = UICamera.lastEventPosition;
             UICamera.lastEventPosition = UICamera.lastTouchPosition = new Vector2(p.x + step.x, p.y + step.y);
+            MovePointer();
             Send(go, "OnDrag", step);
         }
         Send(go, "OnDragEnd", null);
         if (!held) Release(go, false);
+    }
+
+    // the mouse pointer follows a drag, unless a finger is down: then the touch keeps its own position
+    static void MovePointer()
+    {
+        if (Input.touchCount == 0) Input.s_mousePosition = new Vector3(UICamera.lastEventPosition.x, UICamera.lastEventPosition.y, 0f);
     }
 
     static bool Reachable(GameObject go)

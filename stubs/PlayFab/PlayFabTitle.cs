@@ -124,10 +124,10 @@ namespace PlayFab
             return new GetSharedGroupDataResult { Data = Pick(group, keys).ToDictionary(e => e.Key, e => new SharedGroupDataRecord { Value = e.Value }) };
         }
 
-        // All entries when no keys are given, else those of the given keys that exist.
+        // All entries when no key list is given, else those of the given keys that exist (none for an empty list).
         static IEnumerable<KeyValuePair<string, string>> Pick(Dictionary<string, string> data, List<string> keys)
         {
-            return keys == null || keys.Count == 0 ? data : data.Where(e => keys.Contains(e.Key));
+            return keys == null ? data : data.Where(e => keys.Contains(e.Key));
         }
 
         // Highest value first; Position counts from 0 over the whole board.

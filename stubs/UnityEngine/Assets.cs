@@ -1,6 +1,7 @@
 // Stand-in for Unity's asset and component types the scripts touch: TextAsset, Texture, Texture2D, AudioClip,
 // AudioSource (records what it played), Camera (a plain screen-aligned mapping), Collider, BoxCollider, RaycastHit.
 using System;
+using System.IO;
 using System.Text;
 
 namespace UnityEngine
@@ -10,7 +11,7 @@ namespace UnityEngine
         readonly byte[] m_bytes;
         public TextAsset(string text) { m_bytes = Encoding.UTF8.GetBytes(text ?? ""); }
         internal TextAsset(byte[] bytes) { m_bytes = bytes; }
-        public string text { get { return Encoding.UTF8.GetString(m_bytes); } }
+        public string text { get { return new StreamReader(new MemoryStream(m_bytes), Encoding.UTF8, true).ReadToEnd(); } } // a byte-order mark is dropped
         public byte[] bytes { get { return (byte[])m_bytes.Clone(); } }
         public override string ToString() { return text; }
     }

@@ -46,8 +46,6 @@ namespace UnityEngine
         internal static readonly List<Invocation> s_invokes = new List<Invocation>();
         internal static string s_pendingLevel;
         static int s_deferAwake, s_buildingTemplate;
-        static DateTime s_clockBase = DateTime.Now;
-        static double s_clockSetAt;
 
         internal class Invocation { public MonoBehaviour owner; public string name; public System.Reflection.MethodInfo method; public double due; public float repeat; }
 
@@ -60,7 +58,6 @@ namespace UnityEngine
             s_pendingLevel = null; CurrentScene = null; QuitRequested = false; s_deferAwake = s_buildingTemplate = 0;
             Time.Reset(); Input.Reset(); PlayerPrefs.Unload();
             Application.s_reachability = NetworkReachability.ReachableViaLocalAreaNetwork;
-            DeviceClock = DateTime.Now;
             foreach (Action hook in ResetHooks.ToArray()) hook();
             Exceptions.Clear();
             OpenedURLs.Clear();
@@ -83,12 +80,6 @@ namespace UnityEngine
         }
 
         public static void LoadFirstScene(string name) { LoadLevelNow(name); Frame(); }
-
-        public static DateTime DeviceClock
-        {
-            get { return s_clockBase.AddSeconds(Time.s_realtime - s_clockSetAt); }
-            set { s_clockBase = value; s_clockSetAt = Time.s_realtime; }
-        }
 
         public static void Post(Action a) { s_posted.Add(a); }
 

@@ -1,6 +1,6 @@
 // Plumbing of Object.Instantiate in the UnityEngine stand-in: clones a GameObject hierarchy (or a component's
 // object), copying public and [SerializeField] fields as Unity serializes them; references to objects inside the
-// original hierarchy point at their clones, others stay as they are.
+// original hierarchy, [Serializable] structs and classes included, point at their clones; others stay as they are.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -85,7 +85,11 @@ namespace UnityEngine
             if (value == null || value is string || depth > 8) return value;
             if (value is Object o) return map.TryGetValue(o, out Object clone) ? clone : o;
             Type type = value.GetType();
-            if (type.IsValueType) return value;
+            if (type.IsValueType)
+            {
+                if (!type.IsPrimitive && !type.IsEnum) CopyFields(value, value, map, depth + 1); // a struct's references too
+                return value;
+            }
             if (value is Array array)
             {
                 var copy = Array.CreateInstance(type.GetElementType(), array.Length);
