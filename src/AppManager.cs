@@ -94,13 +94,14 @@ public class AppManager : AutoSingletonManager<AppManager>
 
 		if (Input.GetKeyDown(KeyCode.Escape))
 		{
+			UIPageBase overlay = GetShowingOverlay();
 			if (PopupDialoguePage.instance != null && PopupDialoguePage.instance.isShowing)
 			{
 				PopupDialoguePage.instance.BackButtonHandler();
 			}
-			else if (GetShowingOverlay() != null)
+			else if (overlay != null)
 			{
-				GetShowingOverlay().BackButtonHandler();
+				overlay.BackButtonHandler();
 			}
 			else if (UIPageHandler.GetInstance().GetCurrentPage() != null)
 			{
