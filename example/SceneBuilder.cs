@@ -243,7 +243,6 @@ namespace Example
             {
                 var swipeDetail = (DetailSummarySwipeHandler)Add(Child("DetailSummarySwipeHandler", m_top[t].transform), typeof(DetailSummarySwipeHandler));
                 swipeDetail.m_draftingPage = (CardDisplayPage)m_top[t];
-                swipeDetail.m_coverflowVC = feed.m_cardViewController.m_mainController.m_coverflowViewController;
             }
 
             // the drafting page's pro tips, the how-to-play carousel whose close button the settings page shows
@@ -298,6 +297,7 @@ namespace Example
             main.m_cardViewController = fan;
             cover.m_mainController = main;
             cover.m_displayDetailedCards = true;
+            ((DetailSummarySwipeHandler)Add(cover.gameObject, typeof(DetailSummarySwipeHandler))).m_coverflowVC = cover; // swipes the front card's stat box
             fan.m_cardItems = new List<CardItem>();
             cover.m_detailedCards = new List<CoverflowItem>();
             for (int i = 0; i < cards.Length; i++)

@@ -137,6 +137,15 @@ public class RoundJobTests
 		Assert.Equal(ViewMode.kCoverflowView, fan.m_mainController.GetViewMode());
 		Assert.Equal(CardState.kCoverflow, third.GetState());
 		Assert.True(Example.Game.Find("GameFeedPage/m_playerDetailedCards.2").activeInHierarchy);
+
+		// the coverflow swipes its front card's stat box
+		GameObject statBox = Example.Game.Find("GameFeedPage/m_playerDetailedCards.2/StatBox");
+		NGUIHost.Press(statBox, true);
+		game.Run("touch 400 200 Began");
+		game.Run("touch 250 200 Ended");
+		game.Run("wait 1");
+		NGUIHost.Press(statBox, false);
+		Assert.Equal(-500f, Example.Game.Find("GameFeedPage/m_playerDetailedCards.2/m_detailSummaryDataPage.0").transform.localPosition.x);
 		Assert.Empty(EngineHost.Exceptions);
 	}
 
