@@ -61,7 +61,7 @@ namespace Example
             ["CardViewController.m_mainController"] = "@parent", ["MainController.m_coverflowViewController"] = "#CoverflowPanel",
             ["MainController.m_semiTransparentBg"] = "#SemiTransparentPanel",
             ["CoverflowViewController.m_touchCatcher"] = "",
-            ["DetailSummarySwipeHandler.m_coverflowVC"] = "-", ["CardViewController.m_cardItemPrefab"] = "-",
+            ["CardViewController.m_cardItemPrefab"] = "-",
             ["BoardItem.m_mainController"] = "-", ["BoardItem.m_cardWidget"] = "-", ["BoardItem.m_cardViewController"] = "-", // set by the card view
             ["CardPositionPingPong.m_mainController"] = "-", ["CardPositionPingPong.m_cardViewController"] = "-",
             ["DetailSummaryPageHandler.m_gridScrollView"] = "m_detailSummaryDataPage",
