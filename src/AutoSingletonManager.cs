@@ -36,7 +36,7 @@ public abstract class AutoSingletonManager<T> : AutoSingletonManager where T : A
 	
 	public void Awake()
 	{
-		InitInstance(false);
+		InitInstance(!Compare(this as T, _instance)); // a scene-placed manager runs InitManager once, on its own Awake
 	}
 	
 	public static void InitInstance(bool shouldInitManager)
@@ -49,6 +49,7 @@ public abstract class AutoSingletonManager<T> : AutoSingletonManager where T : A
 			_instance = new GameObject(type.Name).AddComponent<T>();
 		
 			DontDestroyOnLoad(_instance);
+			shouldInitManager = false; // its Awake has run InitManager
 		}
 
 		if( shouldInitManager == true )

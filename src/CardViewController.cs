@@ -51,11 +51,10 @@ public class CardViewController : MonoBehaviour
     {
         m_lastCardIndex = -1;
         m_currentCardIndex = -1;
+        m_enableTouchHandling = true; // InitCardsView's depth reset then turns it off for its animation
 
         InitCardsView();
         InitAnimMarkers();
-
-        m_enableTouchHandling = true;
      
         m_resetAnimEnumerator = null;
         m_needsReshuffling = false;

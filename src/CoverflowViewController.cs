@@ -184,7 +184,7 @@ public class CoverflowViewController : MonoBehaviour {
 	
 		for(int i=0; i<m_items.Count; ++i)
 		{
-			int depth = Mathf.RoundToInt(Mathf.Lerp(main.GetNearDepth(), main.GetFarDepth(), i/(m_items.Count-1.0f))); 
+			int depth = Mathf.RoundToInt(Mathf.Lerp(main.GetNearDepth(), main.GetFarDepth(), i/Mathf.Max(1.0f, m_items.Count-1.0f))); 
 			m_items[i].SetDepth(depth);
 		}
 	}
@@ -253,12 +253,12 @@ public class CoverflowViewController : MonoBehaviour {
 				}
 				else
 				{
-					m_detailedCards[i].transform.localScale 	= Vector3.one * m_items[i].downScale;				
+					m_detailedCards[i].transform.localScale 	= Vector3.one * GetCardWithIndex(i).downScale;				
 				}
 				
-				m_detailedCards[i].m_index						= m_items[i].m_index;
-				m_detailedCards[i].m_pageID						= m_items[i].m_pageID;
-				m_detailedCards[i].downScale					= m_items[i].downScale; 
+				m_detailedCards[i].m_index						= GetCardWithIndex(i).m_index; // the card at marker i, whatever its depth order
+				m_detailedCards[i].m_pageID						= GetCardWithIndex(i).m_pageID;
+				m_detailedCards[i].downScale					= GetCardWithIndex(i).downScale; 
 				m_detailedCards[i].CachePanels();
 				
 				m_detailedCards[i].gameObject.SetActive(true);
@@ -321,7 +321,7 @@ public class CoverflowViewController : MonoBehaviour {
 	
 		for(int i=0; i<m_detailedCards.Count; ++i)
 		{
-			int depth = Mathf.RoundToInt(Mathf.Lerp(main.GetNearDepth(), main.GetFarDepth(), i/(m_detailedCards.Count-1.0f))); 
+			int depth = Mathf.RoundToInt(Mathf.Lerp(main.GetNearDepth(), main.GetFarDepth(), i/Mathf.Max(1.0f, m_detailedCards.Count-1.0f))); 
 			m_detailedCards[i].SetDepth(depth);
 		}
 	}

@@ -33,6 +33,7 @@ public class DBTweenUpToSelected : TweenTransform {
 		DBTweenUpToSelected comp = UITweener.Begin<DBTweenUpToSelected>(go, duration);
 		comp.from = from;
 		comp.to = to;
+		comp.m_Trans = null; // the start pose is read again on the first update
 		
 		if (duration <= 0f)
 		{

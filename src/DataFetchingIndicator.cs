@@ -31,7 +31,8 @@ public class DataFetchingIndicator : MonoBehaviour {
 	}
 	
 	void OnDestroy() {
-		m_thisIndicator = null;
+		if (m_thisIndicator == this)
+			m_thisIndicator = null;
 	}
 	
 	public void StartActivityIndicator () {

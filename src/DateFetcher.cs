@@ -47,6 +47,10 @@ public class DateFetcher : MonoBehaviour
 		if (feedWWW.error != null)
         {
             DebugUtility.Log("WWW download had an error:" + feedWWW.error);
+            if (m_feedFetchCompletionHandler != null)
+            {
+                m_feedFetchCompletionHandler(null); // no feed text
+            }
         }
 		else
 		{

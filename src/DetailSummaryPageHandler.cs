@@ -309,6 +309,7 @@ public class DetailSummaryPageHandler : MonoBehaviour
         ResetGrid ();		
         if (m_feedTimeSlotList != null)
             m_feedTimeSlotList.Clear ();
+        m_isInitialzed = false;
     }
 	
     public void ResetGrid ()

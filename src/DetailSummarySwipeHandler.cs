@@ -40,11 +40,11 @@ public class DetailSummarySwipeHandler : MonoBehaviour
 
         if (Input.GetMouseButtonDown (0)) {
 
-            if (UICamera.lastHit.collider.tag == "DetailedSummary")
+            if (UICamera.lastHit.collider != null && UICamera.lastHit.collider.tag == "DetailedSummary")
                 m_firstPressPos = new Vector2 (Input.mousePosition.x, Input.mousePosition.y);
         }
         if (Input.GetMouseButtonUp (0)) {
-            if (UICamera.lastHit.collider.tag == "DetailedSummary") {
+            if (UICamera.lastHit.collider != null && UICamera.lastHit.collider.tag == "DetailedSummary") {
                 m_secondPressPos = new Vector2 (Input.mousePosition.x, Input.mousePosition.y);
 
                 m_currentSwipe = new Vector2 (m_secondPressPos.x - m_firstPressPos.x, m_secondPressPos.y - m_firstPressPos.y);
@@ -70,11 +70,11 @@ public class DetailSummarySwipeHandler : MonoBehaviour
         if (Input.touches.Length > 0) {
             Touch touch = Input.GetTouch (0);
             if (touch.phase == TouchPhase.Began) {
-                if (UICamera.lastHit.collider.tag == "DetailedSummary")
+                if (UICamera.lastHit.collider != null && UICamera.lastHit.collider.tag == "DetailedSummary")
                     m_firstPressPos = new Vector2 (touch.position.x, touch.position.y);
             }
             if (touch.phase == TouchPhase.Ended) {
-                if (UICamera.lastHit.collider.tag == "DetailedSummary") {
+                if (UICamera.lastHit.collider != null && UICamera.lastHit.collider.tag == "DetailedSummary") {
                     m_secondPressPos = new Vector2 (touch.position.x, touch.position.y);
                     m_currentSwipe = new Vector3 (m_secondPressPos.x - m_firstPressPos.x, m_secondPressPos.y - m_firstPressPos.y);
                     m_currentSwipe.Normalize ();

@@ -13,6 +13,7 @@ using System.Linq;
 using System;
 using System.Collections.Generic;
 using System.Xml;
+using System.Globalization;
 
 public class GeoGraphicalCoordinateManager : AutoSingletonManager<GeoGraphicalCoordinateManager>
 {
@@ -93,13 +94,14 @@ public class GeoGraphicalCoordinateManager : AutoSingletonManager<GeoGraphicalCo
         float longitude = Input.location.lastData.longitude;
         Input.location.Stop();
 
-        // The coordinates are appended in their default float text form as the latlng query value.
-        string urlToQuery = "https://maps.googleapis.com/maps/api/geocode/xml?latlng=" + latitude + "," + longitude + "&sensor=true";
+        // The coordinates are appended in invariant float text form as the latlng query value.
+        string urlToQuery = "https://maps.googleapis.com/maps/api/geocode/xml?latlng=" + latitude.ToString(CultureInfo.InvariantCulture) + "," + longitude.ToString(CultureInfo.InvariantCulture) + "&sensor=true";
         WWW reverseGeocodeRequest = new WWW(urlToQuery);
 
         yield return reverseGeocodeRequest;
         if (reverseGeocodeRequest.error != null)
         {
+            onCountryCodeFetchFailed(eFetchStatus.eFetchStatus_countryNotFound);
             yield break;
         }
 
@@ -109,6 +111,7 @@ public class GeoGraphicalCoordinateManager : AutoSingletonManager<GeoGraphicalCo
         // address parse.
         if (reverseGeocodeResult.GetElementsByTagName("status").Item(0).ChildNodes.Item(0).Value != "OK")
         {
+            onCountryCodeFetchFailed(eFetchStatus.eFetchStatus_countryNotFound);
             yield break;
         }
 
@@ -251,7 +254,7 @@ public class GeoGraphicalCoordinateManager : AutoSingletonManager<GeoGraphicalCo
     /// </summary>
     private float m_distanceRange = 150.0f;
     /// <summary>
-    /// Set when a search starts and cleared after the centre scan.
+    /// Set when a search starts and cleared when it ends.
     /// </summary>
     public bool m_isSearchingZenmeTro = false;
     public Action<eFetchStatus> onZenmeTroCenterSearchComplete;
@@ -277,6 +280,7 @@ public class GeoGraphicalCoordinateManager : AutoSingletonManager<GeoGraphicalCo
                 onZenmeTroCenterSearchComplete(eFetchStatus.eFetchStatus_locationServiceDisabled);
             }
 
+            m_isSearchingZenmeTro = false;
             yield break;
         }
 
@@ -298,6 +302,7 @@ public class GeoGraphicalCoordinateManager : AutoSingletonManager<GeoGraphicalCo
             }
 
             Input.location.Stop();
+            m_isSearchingZenmeTro = false;
             yield break;
         }
 
@@ -309,6 +314,7 @@ public class GeoGraphicalCoordinateManager : AutoSingletonManager<GeoGraphicalCo
             }
 
             Input.location.Stop();
+            m_isSearchingZenmeTro = false;
             yield break;
         }
 
@@ -321,8 +327,8 @@ public class GeoGraphicalCoordinateManager : AutoSingletonManager<GeoGraphicalCo
             Dictionary<string, object> location = m_locations[i] as Dictionary<string, object>;
             // Convert.ToDecimal accepts the int, float or string values the parser produces, so
             // "12" and "12.5" both convert. The key spelling "lattitude" must match the data file.
-            float longitude = (float)System.Convert.ToDecimal(location["longitude"]);
-            float lattitude = (float)System.Convert.ToDecimal(location["lattitude"]);
+            float longitude = (float)System.Convert.ToDecimal(location["longitude"], CultureInfo.InvariantCulture);
+            float lattitude = (float)System.Convert.ToDecimal(location["lattitude"], CultureInfo.InvariantCulture);
 
             float distance = GetDistance(myLatitude, myLongitude, lattitude, longitude);
 

@@ -22,6 +22,8 @@ public class LastPlayedGameInfo
 		m_lastRound = -111;
 		for (int i = 0; i < m_lastPlayers.Length; i++) 
 		{
+			if (m_lastPlayers[i] == null)
+				continue;
 			m_lastPlayers[i].playerID = 0;
 			m_lastPlayers[i].assignedStars = -1;
 		}

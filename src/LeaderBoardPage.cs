@@ -122,6 +122,8 @@ public class LeaderBoardPage : UIPageBase
     public override void Prepare()
     {
         m_updateTimer = true;
+        m_canEnableLabels = false; // Update shows the labels and starts the fetch again
+        CancelInvoke("GetLeaderBoard");
         m_totalPointsLabel.text = "0.00";
         for (int i = 0; i < m_playerCards.Length; i++)
         {
@@ -312,6 +314,7 @@ public class LeaderBoardPage : UIPageBase
 
     void OnRoundCompletion(bool lbFetchSuccess, PlayFab.ClientModels.GetLeaderboardResult result)
     {
+        m_isLastLeaderBoardFetch = false; // the round ends once
         bool isPectificDN = false;
         if (result != null)
         {
@@ -400,7 +403,7 @@ public class LeaderBoardPage : UIPageBase
             AddLeaderBoardLocalCell();
         }
 
-        int cellCount = m_localCells.Count;
+        int cellCount = count; // the rows this answer holds
         if (cellCount >= 10)
         {
             cellCount = 9;
@@ -491,7 +494,7 @@ public class LeaderBoardPage : UIPageBase
             AddLeaderBoardLocalCell();
         }
 
-        int cellCount = m_localCells.Count;
+        int cellCount = count; // the rows this answer holds
         if (cellCount >= 10)
         {
             cellCount = 9;
@@ -580,7 +583,7 @@ public class LeaderBoardPage : UIPageBase
             AddLeaderBoardGlobalCell();
         }
 
-        int cellCount = m_globalCells.Count;
+        int cellCount = count;
         if (cellCount >= 10)
         {
             cellCount = 9;

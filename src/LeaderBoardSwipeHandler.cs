@@ -41,7 +41,8 @@ public class LeaderBoardSwipeHandler : MonoBehaviour
 	//Used For mouse swipe because Mouse click was not captured properly
 	public void SwipeMouse ()
 	{
-		print ("UICamera.lastHit.collider.tag" + UICamera.lastHit.collider.name);
+		if (UICamera.lastHit.collider != null)
+			print ("UICamera.lastHit.collider.tag" + UICamera.lastHit.collider.name);
 		if(Input.GetMouseButtonDown(0))
 		{
 			//save began touch 2d point
@@ -141,13 +142,13 @@ public class LeaderBoardSwipeHandler : MonoBehaviour
 			Touch touch = Input.GetTouch(0);
 			
 			//save began touch 2d point
-			if (touch.phase == TouchPhase.Began && UICamera.lastHit.collider.tag == "LeaderBoard")
+			if (touch.phase == TouchPhase.Began && UICamera.lastHit.collider != null && UICamera.lastHit.collider.tag == "LeaderBoard")
 			{
 				m_firstPressPos = new Vector2(touch.position.x,touch.position.y);
 			}
 			
 			//save ended touch 2d point
-			if (touch.phase == TouchPhase.Ended && UICamera.lastHit.collider.tag == "LeaderBoard")
+			if (touch.phase == TouchPhase.Ended && UICamera.lastHit.collider != null && UICamera.lastHit.collider.tag == "LeaderBoard")
 			{
 				m_secondPressPos = new Vector2(touch.position.x,touch.position.y);
 				

@@ -78,6 +78,7 @@ public class MainController : MonoBehaviour {
 		
 		if((null != cardCon) && (null != coverflowCon))
 		{
+			CancelInvoke("OnSwitchedToCoverflow"); // a coverflow left within its 0.4 s
 			for(int i=0; i<coverflowCon.m_items.Count; ++i)
 			{
 				GameObject obj		= coverflowCon.m_items[i].gameObject; 

@@ -1,8 +1,6 @@
 /*
  * Downloads a photo from m_photoURL once when the object starts and shows it on m_photoTexture.
- * The download runs as a coroutine on this component and is stopped in OnDestroy. Unity's cache is
- * keyed by URL and version, and the version is always 1, so a URL fetched before is loaded from
- * the cache.
+ * The download runs as a coroutine on this component and is stopped in OnDestroy.
  */
 using UnityEngine;
 using System.Collections;
@@ -69,14 +67,14 @@ public class PhotoFetcher : MonoBehaviour
 			yield break;
 		}
 
-		// LoadFromCacheOrDownload needs the cache system ready, so this waits one frame at a time.
+		// Waits one frame at a time until the cache system is ready.
 		while (!Caching.ready)
 		{
 			yield return null;
 		}
 
 		//Start the coroutine.
-		WWW photoWWW = WWW.LoadFromCacheOrDownload (m_photoURL,1);
+		WWW photoWWW = new WWW (m_photoURL);
 
 
 		//Check if the coroutine is done.
@@ -97,6 +95,7 @@ public class PhotoFetcher : MonoBehaviour
 			//Set the texture.
 			m_photoTexture.mainTexture = photoWWW.texture;
 		}
+		photoWWW.Dispose ();
 	}
 
 

@@ -3,6 +3,7 @@ using PlayFab;
 using PlayFab.ClientModels;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 
 public class PlayFabController : MonoBehaviour
 {
@@ -118,6 +119,7 @@ public class PlayFabController : MonoBehaviour
         PlayFabClientAPI.GetAccountInfo(request, (GetAccountInfoResult resultdata) =>
         {
             string displayname = resultdata.AccountInfo.TitleInfo.DisplayName;
+            m_userDisplayName = displayname; // null for a new player until the name made below is saved
             DebugUtility.Log(resultdata.AccountInfo.TitleInfo.DisplayName);
             if (displayname == null)
             {
@@ -164,8 +166,8 @@ public class PlayFabController : MonoBehaviour
     {
         string localLB = cityName + "_" + round + "_" + string.Format("{0:yyyyMMdd}", curDate);
         string globalLB = round + "_" + string.Format("{0:yyyyMMdd}", curDate);
-        float timeFactor = Convert.ToUInt32(AutoSingletonManager<AppManager>.Instance.gameLoopEntryTime) / 1000000f;
-        float newpoints = points + timeFactor;
+        double timeFactor = Convert.ToUInt32(AutoSingletonManager<AppManager>.Instance.gameLoopEntryTime) / 1000000d;
+        double newpoints = points + timeFactor;
         long tempfloat = (long)(newpoints * 1000000);
         DebugUtility.Log("UpdateLeaderBoard ************* " + points + " " + tempfloat + " " + newpoints);
         RunOnUpdateScoreScriptOnCloud(localLB, globalLB, tempfloat);
@@ -210,13 +212,13 @@ public class PlayFabController : MonoBehaviour
             {
                 if (result.Data.ContainsKey("LatestIOSVersion"))
                 {
-                    float value = Convert.ToSingle(result.Data["LatestIOSVersion"]);
+                    float value = Convert.ToSingle(result.Data["LatestIOSVersion"], CultureInfo.InvariantCulture);
                     AutoSingletonManager<AppManager>.Instance.latestiOSVersion = value;
                     Debug.Log("LatestIOSVersion :" + value);
                 }
                 if (result.Data.ContainsKey("LatestAndriodVersion"))
                 {
-                    float Andriodvalue = Convert.ToSingle(result.Data["LatestAndriodVersion"]);
+                    float Andriodvalue = Convert.ToSingle(result.Data["LatestAndriodVersion"], CultureInfo.InvariantCulture);
                     Debug.Log("LatestAndriodVersion :" + Andriodvalue);
                     AutoSingletonManager<AppManager>.Instance.latestAndriodVersion = Andriodvalue;
                 }

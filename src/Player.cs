@@ -314,7 +314,7 @@ public class Player
 		//Offensive Players
 		m_points = (float)(m_passingYards/25.0f*1.0f);
 		m_points += (float)(m_passingTouchdowns*4);
-		m_points += (float)(m_passingInterceptions*1);
+		m_points += (float)(m_passingInterceptions*-2);
 		m_points += (float)(m_rushingYards/10.0f*1);
 		m_points += (float)(m_rushingTouchdowns*6);
 		m_points += (float)(m_receivingYards/10.0f*1);
@@ -489,7 +489,7 @@ public class Player
 		int incrementSlot = 0;
 		while( null != feedString )
 		{
-			timeSlot_ = timeSlot_ + ":" + incrementSlot;
+			timeSlot_ = timeSlot + ":" + incrementSlot;
 			if(null != m_associaltedCards)
 			{
 				for(int i = 0; i < m_associaltedCards.Count; i++)

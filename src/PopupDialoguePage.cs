@@ -65,31 +65,31 @@ public class PopupDialoguePage : MonoBehaviour
 	public void OnYesBtnClicked(GameObject gameObj)
 	{
 		AutoSingletonManager<AudioManager>.Instance.PlayButtonSound();
+		Exit(); // first, so the callback may show the next dialog
 		if (m_onPressingOkBtn != null)
 		{
 			m_onPressingOkBtn();
 		}
-		Exit();
 	}
 
 	public void OnNoBtnClicked(GameObject gameObj)
 	{
 		AutoSingletonManager<AudioManager>.Instance.PlayButtonSound();
+		Exit();
         if (m_onPressingCancelBtn != null)
 		{
 			m_onPressingCancelBtn();
 		}
-		Exit();
 	}
 
 	public void OnOkBtnClicked(GameObject gameObj)
 	{
 		AutoSingletonManager<AudioManager>.Instance.PlayButtonSound();
+		Exit();
 		if(null != m_onPressingOkBtn)
 		{
 			m_onPressingOkBtn();
 		}
-		Exit();
 	}
 
     public void ShowYesNoDialogue(string title, string message, string okBtnLabel, string noBtnLabel, Action onPressingOk = null, Action onPressingCancel = null)
@@ -105,12 +105,13 @@ public class PopupDialoguePage : MonoBehaviour
         m_yesBtnText.text = okBtnLabel.ToUpper();
         m_noBtnText.text = noBtnLabel.ToUpper();
 		m_isShowing = true;
+		m_isOnExitCountDown = false;
     }
 
     public void ShowOkDialogue(string title, string message, Action onPressingOk = null)
     {
 
-        if(m_isShowing )
+        if(m_isShowing && !m_isOnExitCountDown)
         {
             return;
         }
@@ -127,12 +128,13 @@ public class PopupDialoguePage : MonoBehaviour
 		m_okBtn.SetActive(true);
 
 		m_isShowing = true;
+		m_isOnExitCountDown = false;
     }
 
     public void ShowUpdateDialogue(string title, string message, string okBtnLabel, Action onPressingOk = null)
     {
 
-        if (m_isShowing)
+        if (m_isShowing && !m_isOnExitCountDown)
         {
             return;
         }
@@ -149,6 +151,7 @@ public class PopupDialoguePage : MonoBehaviour
         m_okBtn.SetActive(true);
 
         m_isShowing = true;
+        m_isOnExitCountDown = false;
     }
 
     public void UpdateMessage(string message)

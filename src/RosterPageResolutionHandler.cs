@@ -18,7 +18,7 @@ public class RosterPageResolutionHandler : MonoBehaviour
 		for (int index = 0; index < m_cards.Length; index++) 
 		{
 			m_cards[index].transform.localPosition = new Vector3( m_cards[index].transform.localPosition.x, (int)((2 * m_topAnchor.transform.localPosition.y * m_cards[index].transform.localPosition.y)/m_basicHeight));
-			m_cards[index].transform.localScale = new Vector3( (m_cards[index].transform.localScale.x * 2 * m_topAnchor.transform.localPosition.y / m_basicHeight), (m_cards[index].transform.localScale.y * 2 * m_topAnchor.transform.localPosition.y/m_basicHeight));
+			m_cards[index].transform.localScale = new Vector3( (m_cards[index].transform.localScale.x * 2 * m_topAnchor.transform.localPosition.y / m_basicHeight), (m_cards[index].transform.localScale.y * 2 * m_topAnchor.transform.localPosition.y/m_basicHeight), m_cards[index].transform.localScale.z);
 		}
 	}
 }

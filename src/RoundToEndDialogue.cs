@@ -52,32 +52,30 @@ public class RoundToEndDialogue : MonoBehaviour {
 
 	public void OnYesBtnClicked(GameObject gameObj) {
 		AutoSingletonManager<AudioManager>.Instance.PlayButtonSound();
-
+		Exit(); // first, so the callback may show the next dialogue
 		if (m_onPressingOkBtn != null) {
 			m_onPressingOkBtn();
 		}
-		Exit();
 	}
 		
 	public void OnNoBtnClicked(GameObject gameObj) {
 		AutoSingletonManager<AudioManager>.Instance.PlayButtonSound();
-
+		Exit();
 		if (m_onPressingCancelBtn != null) {
 			m_onPressingCancelBtn();
 		}
-		Exit();
 	}
 
 	public void OnOkBtnClicked(GameObject gameObj) {
 		AutoSingletonManager<AudioManager>.Instance.PlayButtonSound();
+		Exit();
 		if (m_onPressingOkBtn != null) {
 			m_onPressingOkBtn();
 		}
-		Exit();
 	}
 
 	public void ShowYesNoDialogue(string title, string message, string okBtnLabel, string noBtnLabel, Action onPressingOk = null, Action onPressingCancel = null) {
-		if (m_isShowing) return;
+		if (m_isShowing && !m_isOnExitCountDown) return;
 		m_holderGO.SetActive(true);
 		
 		m_title.text = title.ToUpper();
@@ -91,10 +89,11 @@ public class RoundToEndDialogue : MonoBehaviour {
 		m_noBtnText.text = noBtnLabel.ToUpper();
 
 		m_isShowing = true;
+		m_isOnExitCountDown = false;
 	}
 
 	public void ShowOkDialogue(string title, string message, Action onPressingOk = null) {
-		if (m_isShowing) return;
+		if (m_isShowing && !m_isOnExitCountDown) return;
 		m_holderGO.SetActive(true);
 		
 		m_title.text = title.ToUpper();
@@ -106,6 +105,7 @@ public class RoundToEndDialogue : MonoBehaviour {
 		m_okBtn.SetActive(true);
 
 		m_isShowing = true;
+		m_isOnExitCountDown = false;
 	}
 
 	public void UpdateMessage (string message) {

@@ -17,7 +17,7 @@ public class SettingsPageHandler : MonoBehaviour
 		m_creditButton.transform.localPosition = new Vector3 (m_creditButton.transform.localPosition.x, m_creditButton.transform.localPosition.y * m_screenHeight / m_baseHeight);
 		
 		float scaleDiff = (float)m_screenHeight/ (float)m_baseHeight;
-		m_gameIcon.transform.localScale = new Vector3 (scaleDiff,scaleDiff);
+		m_gameIcon.transform.localScale = new Vector3 (scaleDiff,scaleDiff,m_gameIcon.transform.localScale.z);
 		
 		m_versionLabel.transform.localScale = Vector3.one; 
 	}

@@ -40,9 +40,8 @@ public class SharedDataManager : AutoSingletonManager<SharedDataManager> {
 		if(AutoSingletonManager<AppManager>.Instance.gameLoopEntryTime == null){
 			int hour = AutoSingletonManager<AppManager>.Instance.currentTime.Hour;
 			int minute = AutoSingletonManager<AppManager>.Instance.currentTime.Minute;
-			int remainingHours = 24 - hour;
-			int remainingMin = 60 - minute;
-			AutoSingletonManager<AppManager>.Instance.gameLoopEntryTime = remainingHours.ToString()+remainingMin.ToString();
+			int remainingMinutes = 24 * 60 - (hour * 60 + minute);
+			AutoSingletonManager<AppManager>.Instance.gameLoopEntryTime = (remainingMinutes / 60).ToString()+(remainingMinutes % 60).ToString("00");
 		}
 		
 		Dictionary<string, object> param = new Dictionary<string, object>();
@@ -178,6 +177,7 @@ public class SharedDataManager : AutoSingletonManager<SharedDataManager> {
 	}
 
 	void OnGetSharedGroupDataFail(PlayFabError result){
+		m_requestList.Clear(); // the ids are asked for again on the next call
 		DebugUtility.Log("OnGetSharedGroupDataFail " + result.ErrorMessage +" "+result.ErrorDetails);
 	}
 	

@@ -57,6 +57,7 @@ public class TeamColorCoder : AutoSingletonManager<TeamColorCoder>
 		if(!m_teamColorCode.ContainsKey(teamName.ToUpper()))
 		{
 			Debug.LogError("TeamColorCoder GetTeamColor : does not cotain color code for team " + teamName);
+			return Color.white;
 		}
 		
 		return m_teamColorCode[teamName.ToUpper()][(int)colorcode];

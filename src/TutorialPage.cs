@@ -13,6 +13,7 @@ public class TutorialPage : UI.UIPageBase
 	{
 		Init(UI.UIConstants.ePageIDs.PID_TUTORIALPAGE, "Tutorial");
 		instance = this;
+		ShowTutorial(false);
 	}
 
 	public override void Init (UI.UIConstants.ePageIDs pageID, string pageTitle)
@@ -28,7 +29,6 @@ public class TutorialPage : UI.UIPageBase
 	// Use this for initialization
 	void Start () 
 	{
-		ShowTutorial(false);
 	}
 	
 	public void OnCloseBtnClick(GameObject go)

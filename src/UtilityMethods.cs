@@ -150,7 +150,7 @@ public class UtilityMethods : MonoBehaviour
 		float tempPoints = 0f;
 		tempPoints = (stats.m_passingYards / 25f) * 1f;
 		tempPoints += (stats.m_passingTouchdowns * 4f);
-		tempPoints += (stats.m_passingInterceptions * 1f);
+		tempPoints += (stats.m_passingInterceptions * -2f);
 		
 		tempPoints += (stats.m_rushingYards/10f) * 1f;
 		tempPoints += (stats.m_rushingTouchdowns) * 6f;
@@ -255,7 +255,7 @@ public class UtilityMethods : MonoBehaviour
 	{
 		string feedStr = string.Empty;
 		float pointsEarned = 0f;
-		if ((playerStats.m_passingTouchdowns == 0) && (playerStats.m_passingYards > 0)) {
+		if ((playerStats.m_passingTouchdowns == 0) && (playerStats.m_passingYards > 0) && (playerStats.m_twoPointConversions == 0)) {
 			pointsEarned = (playerStats.m_passingYards/25f) * 1f;
 			
 			if (playerStats.m_passingYards > 1) {
@@ -265,7 +265,7 @@ public class UtilityMethods : MonoBehaviour
 			}
 			playerStats.m_passingTouchdowns = 0;
 			playerStats.m_passingYards = 0;
-		} else if ((playerStats.m_rushingTouchdowns == 0) && (playerStats.m_rushingYards > 0)) {
+		} else if ((playerStats.m_rushingTouchdowns == 0) && (playerStats.m_rushingYards > 0) && (playerStats.m_twoPointConversions == 0)) {
 			pointsEarned = (playerStats.m_rushingYards/10f) * 1f;
 			if (playerStats.m_rushingYards > 1) {
 				feedStr = "rushed for " + playerStats.m_rushingYards + " yards ";
@@ -275,7 +275,7 @@ public class UtilityMethods : MonoBehaviour
 			
 			playerStats.m_rushingTouchdowns = 0;
 			playerStats.m_rushingYards = 0;
-		} else if ((playerStats.m_receivingTouchdowns == 0) && (playerStats.m_receivingYards > 0)) {
+		} else if ((playerStats.m_receivingTouchdowns == 0) && (playerStats.m_receivingYards > 0) && (playerStats.m_twoPointConversions == 0)) {
 			pointsEarned = (playerStats.m_receivingYards/10f) * 1f;
 			
 			if (playerStats.m_receivingYards > 1) {
@@ -288,23 +288,23 @@ public class UtilityMethods : MonoBehaviour
 			playerStats.m_receivingYards = 0;
 		} else if (playerStats.m_fieldGoalsMadeUnder19 > 0) {
 			pointsEarned = (playerStats.m_fieldGoalsMadeUnder19) * 3f;
-			feedStr = "kicked a " + playerStats.m_fieldGoalsMadeUnder19 + " yard field goal ";
+			feedStr = "kicked a field goal under 19 yards ";
 			playerStats.m_fieldGoalsMadeUnder19 = 0;
 		} else if (playerStats.m_fieldGoalsMade20to29 > 0) {
 			pointsEarned = (playerStats.m_fieldGoalsMade20to29) * 3f;
-			feedStr = "kicked a " + playerStats.m_fieldGoalsMade20to29 + " yard field goal ";
+			feedStr = "kicked a 20-29 yard field goal ";
 			playerStats.m_fieldGoalsMade20to29 = 0;
 		} else if (playerStats.m_fieldGoalsMade30to39 > 0) {
 			pointsEarned = (playerStats.m_fieldGoalsMade30to39) * 3f;
-			feedStr = "kicked a " + playerStats.m_fieldGoalsMade30to39 + " yard field goal ";
+			feedStr = "kicked a 30-39 yard field goal ";
 			playerStats.m_fieldGoalsMade30to39 = 0;
 		} else if (playerStats.m_fieldGoalsMade40to49 > 0) {
 			pointsEarned = (playerStats.m_fieldGoalsMade40to49) * 4f;
-			feedStr =  " kicked a " + playerStats.m_fieldGoalsMade40to49 + " yard field goal ";
+			feedStr =  " kicked a 40-49 yard field goal ";
 			playerStats.m_fieldGoalsMade40to49 = 0;
 		} else if (playerStats.m_fieldGoalsMade50Plus > 0) {
 			pointsEarned = (playerStats.m_fieldGoalsMade50Plus) * 5f;
-			feedStr = " kicked a " + playerStats.m_fieldGoalsMade50Plus + " yard field goal ";
+			feedStr = " kicked a 50+ yard field goal ";
 			playerStats.m_fieldGoalsMade50Plus = 0;
 		} else if (playerStats.m_extraPointsMade > 0) {
 			pointsEarned = (playerStats.m_extraPointsMade) * 1f;
@@ -390,10 +390,10 @@ public class UtilityMethods : MonoBehaviour
 			pointsEarned = (playerStats.m_kickoffAndPuntReturnTouchdowns) * 6f;
 			feedStr = "scored a touchdown! ";
 			playerStats.m_kickoffAndPuntReturnTouchdowns = 0;
-		} else if (playerStats.m_interceptions > 0) {
-			pointsEarned = (playerStats.m_interceptions) * -2f;
+		} else if (playerStats.m_passingInterceptions > 0) {
+			pointsEarned = (playerStats.m_passingInterceptions) * -2f;
 			feedStr = "threw an interception  ";
-			playerStats.m_interceptions = 0;
+			playerStats.m_passingInterceptions = 0;
 		} else if (playerStats.m_fumblesLost > 0) {
 			pointsEarned = (playerStats.m_fumblesLost) * -2f;
 			feedStr = "lost a fumble   ";

@@ -47,7 +47,6 @@ namespace UnityEngine
             else if (reply.status >= 400) error = reply.status + " " + (HttpStatusCode)reply.status;
         }
 
-        public static WWW LoadFromCacheOrDownload(string url, int version) { return new WWW(url); }
         public static string EscapeURL(string s) { return WebUtility.UrlEncode(s); }
 
         public bool isDone { get { return m_disposed || Time.frameCount > m_frame; } }
