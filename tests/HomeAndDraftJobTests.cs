@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using UnityEngine;
@@ -87,6 +88,26 @@ public class HomeAndDraftJobTests
 		game.Run("wait 1");
 		Assert.Equal(1, logins);
 		Assert.Empty(EngineHost.Exceptions);
+
+		// the same device again, its account named on the server and its numbers written with a decimal comma
+		string home = Application.persistentDataPath;
+		string data = JobTestSupport.CopyOfSampleData();
+		string seed = Path.Combine(data, "playfab.json");
+		File.WriteAllText(seed, File.ReadAllText(seed).Replace("\"Accounts\": [",
+			"\"Accounts\": [{\"PlayFabId\": \"0A0A0A0A0A0A0A0A\", \"DeviceId\": \"" + SystemInfo.deviceUniqueIdentifier + "\", \"DisplayName\": \"Sam\"},"));
+		CultureInfo culture = CultureInfo.CurrentCulture;
+		CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+		try
+		{
+			JobTestSupport.Start("--home", home, "--data", data).Run("wait 5");
+		}
+		finally
+		{
+			CultureInfo.CurrentCulture = culture;
+		}
+		Assert.Equal("Sam", PlayFabController.GetInstance().userDisplayName);
+		Assert.Equal(1.4f, AppManager.Instance.latestAndriodVersion);
+		Assert.Empty(EngineHost.Exceptions);
 	}
 
 	static Example.Game WithTitleVersion(string version)
@@ -148,6 +169,12 @@ public class HomeAndDraftJobTests
 		Assert.Equal("sound_on", Example.Game.Find("SettingsPage/m_soundBtnSprite").GetComponent<UISprite>().spriteName);
 		Assert.Equal(0, PlayerPrefs.GetInt("muteaudio"));
 		Assert.Empty(EngineHost.Exceptions);
+
+		EngineHost.Reset();
+		EngineHost.SetDataPath(AppManagerTests.NewHome());
+		PlayerPrefs.SetInt("muteaudio", 1);
+		new GameObject("AudioManager").AddComponent<AudioManager>(); // placed in a scene: it loads the saved preference
+		Assert.True(AudioManager.Instance.muteAudio);
 	}
 
 	[Fact]

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Text;
@@ -71,6 +72,27 @@ public class LibraryTests
 		Assert.InRange(geo.GetDistance(40.7f, -73.9f, 40.701f, -73.9f), 100f, 122f);
 
 		results.Clear();
+		CultureInfo culture = CultureInfo.CurrentCulture;
+		CultureInfo.CurrentCulture = new CultureInfo("de-DE"); // a device whose numbers take a decimal comma
+		try
+		{
+			geo.GetGeographicalCoordinates(code => results.Add(code), status => results.Add(status.ToString()));
+			geo.GetNearestZenmeTroCenter();
+			EngineHost.Run(1f);
+		}
+		finally
+		{
+			CultureInfo.CurrentCulture = culture;
+		}
+		Assert.Equal(new[] { "US", "eFetchStatus_success 1" }, results.OrderBy(r => r.Length));
+
+		results.Clear();
+		EngineHost.SetReachability(NetworkReachability.NotReachable);
+		geo.GetGeographicalCoordinates(code => results.Add(code), status => results.Add(status.ToString()));
+		EngineHost.Run(1f);
+		Assert.Equal(new[] { "eFetchStatus_countryNotFound" }, results); // the lookup failed
+
+		results.Clear();
 		EngineHost.SetLocation(false, 0f, 0f);
 		geo.GetGeographicalCoordinates(code => results.Add(code), status => results.Add(status.ToString()));
 		Assert.Equal(new[] { "eFetchStatus_locationServiceDisabled" }, results);
@@ -94,6 +116,13 @@ public class LibraryTests
 		Assert.Equal(14.4f, player.points, 3);
 		Assert.Equal("RUSHED FOR 12 YARDS AND A TOUCHDOWN! (+7.20 POINTS). TWO-STAR CAPTAIN BONUS POINTS (+7.20 POINTS).", UtilityMethods.GetFeedStringForStats(player, stats));
 		Assert.Null(UtilityMethods.GetFeedStringForStats(player, stats));
+
+		PlayerStats thrown = new PlayerStats();
+		thrown.m_passingInterceptions = 1;
+		Player quarterback = new Player();
+		quarterback.UpdateScore(thrown, Sunday);
+		Assert.Equal(-2f, quarterback.points, 3); // a thrown interception costs points
+		Assert.Equal(-2f, UtilityMethods.GetPointsForStats(thrown, 0), 3);
 	}
 
 	[Fact]
@@ -119,6 +148,10 @@ public class LibraryTests
 		}
 		shared.UpdateUserinfoToSharedGroup();
 		EngineHost.Run(0.2f);
+		EngineHost.SetReachability(NetworkReachability.NotReachable);
+		shared.GetPlayerSharedData(me); // fails, so asked for again below
+		EngineHost.Run(0.2f);
+		EngineHost.SetReachability(NetworkReachability.ReachableViaLocalAreaNetwork);
 		shared.GetPlayerSharedData(me);
 		EngineHost.Run(0.2f);
 		List<SharedPlayer> team = shared.m_sharedUsers[me];
@@ -142,6 +175,9 @@ public class LibraryTests
 		DateFetcher date = go.AddComponent<DateFetcher>();
 		date.feedFetchCompletionHandler = text => texts.Add(text);
 		date.Fetch("file://" + png.Replace(".png", ".txt"));
+		DateFetcher missing = new GameObject("Missing").AddComponent<DateFetcher>();
+		missing.feedFetchCompletionHandler = text => texts.Add(text ?? "failed");
+		missing.Fetch("file://" + png.Replace(".png", ".missing"));
 		DateFetcher noURL = new GameObject("NoURL").AddComponent<DateFetcher>();
 		noURL.feedFetchCompletionHandler = text => texts.Add("from an empty URL");
 		noURL.Fetch(string.Empty);
@@ -149,7 +185,7 @@ public class LibraryTests
 		photo.m_photoURL = "file://" + png;
 		photo.m_photoTexture = go.AddComponent<UITexture>();
 		EngineHost.Run(0.5f);
-		Assert.Equal(new[] { "7 ePosition_K True", "2015-10-18" }, texts);
+		Assert.Equal(new[] { "7 ePosition_K True", "2015-10-18", "failed" }, texts);
 		Assert.Equal(1, photo.m_photoTexture.mainTexture.width);
 	}
 

@@ -343,6 +343,12 @@ public class RoundJobTests
 		PopupDialoguePage.instance.ShowOkDialogue("First", "shown", null);
 		PopupDialoguePage.instance.ShowOkDialogue("Second", "dropped", null);
 		Assert.Contains("dialog: FIRST | SHOWN | OK", game.Run("show"));
+		game.Run("click PopupDialoguePage/m_okBtn");
+		game.Run("wait 1");
+		PopupDialoguePage.instance.ShowYesNoDialogue("Sure?", "then a notice", "Yes", "No", () => PopupDialoguePage.instance.ShowOkDialogue("Notice", "follows", null));
+		game.Run("click PopupDialoguePage/m_yesBtn");
+		game.Run("wait 1");
+		Assert.Contains("dialog: NOTICE | FOLLOWS | OK", game.Run("show")); // a dialog opened by another's button
 		Assert.Empty(EngineHost.Exceptions);
 	}
 
