@@ -124,7 +124,8 @@ public class CoverflowViewController : MonoBehaviour {
 		if(m_displayDetailedCards)
 		{
 			CoverflowItem ditem = GetDetailedCardWithIndex(seq);
-			BringDetailedCardToTop(ditem);
+			if(ditem.gameObject.activeSelf) // else DisplayDetailedCards brings it to the top once it lays them out
+				BringDetailedCardToTop(ditem);
 		}
 		
 		SetPosition(true);

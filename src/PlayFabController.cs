@@ -51,7 +51,11 @@ public class PlayFabController : MonoBehaviour
     {
         if (PlayFabClientAPI.AuthKey == null)
         {
+#if UNITY_IOS
+            LoginWithIOSDeviceID();
+#else
             LoginWithAndroidDeviceID();
+#endif
         }
     }
 

@@ -133,10 +133,15 @@ public class RoundJobTests
 		game.Run(dragger + " 0 60");
 		Assert.Equal(CardState.kZoomed, third.GetState());
 		game.Run("touch " + at + " Ended");
+		CoverflowViewController cover = fan.m_mainController.m_coverflowViewController;
+		game.Run("drag " + Example.Game.PathOf(cover.gameObject) + " -200 0"); // a swipe before the detailed cards are laid out
 		game.Run("wait 1");
 		Assert.Equal(ViewMode.kCoverflowView, fan.m_mainController.GetViewMode());
 		Assert.Equal(CardState.kCoverflow, third.GetState());
 		Assert.True(Example.Game.Find("GameFeedPage/m_playerDetailedCards.2").activeInHierarchy);
+		Assert.All(cover.m_detailedCards, card => Assert.Equal(cover.m_markers[card.m_index].localPosition.x, card.transform.localPosition.x));
+		game.Run("drag " + Example.Game.PathOf(cover.gameObject) + " 200 0"); // back to the third card
+		game.Run("wait 1");
 
 		// the coverflow swipes its front card's stat box
 		GameObject statBox = Example.Game.Find("GameFeedPage/m_playerDetailedCards.2/StatBox");
