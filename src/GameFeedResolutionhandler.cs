@@ -27,7 +27,7 @@ public class GameFeedResolutionhandler : MonoBehaviour
 		m_scrollView.transform.localPosition =  new Vector3 (m_scrollView.transform.localPosition.x, scrollViewHeight/2);
 		
 		m_emptyGameFeedLabel.transform.localPosition = m_scrollView.transform.localPosition;
-		m_gamefeedScrollViewFg.transform.localScale = new Vector3(m_gamefeedScrollViewFg.transform.localScale.x, (scrollViewHeight-gameFeedFonHeight)/(m_gamefeedScrollViewFg.height));
+		m_gamefeedScrollViewFg.transform.localScale = new Vector3(m_gamefeedScrollViewFg.transform.localScale.x, (scrollViewHeight-gameFeedFonHeight)/(m_gamefeedScrollViewFg.height), m_gamefeedScrollViewFg.transform.localScale.z);
 		
 		
 		m_gameFeedScrollView.clipRange = new Vector4(0, 0, m_gameFeedScrollView.clipRange.z, (scrollViewHeight-gameFeedFonHeight));

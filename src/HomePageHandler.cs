@@ -23,7 +23,7 @@ public class HomePageHandler : MonoBehaviour
         m_creditButton.transform.localPosition = new Vector3(m_creditButton.transform.localPosition.x, m_creditButton.transform.localPosition.y * m_screenHeight / m_baseHeight);
 
         float fScale = ((float)m_screenHeight / (float)m_baseHeight);
-        m_gameIcon.transform.localScale = new Vector3(fScale, fScale);
+        m_gameIcon.transform.localScale = new Vector3(fScale, fScale, m_gameIcon.transform.localScale.z);
         m_versionLabel.transform.localScale = Vector3.one;
     }
 }

@@ -64,7 +64,7 @@ public class LeaderboardGameFeedResolutionhandler : MonoBehaviour
 		
 		//Change the shader fade.
 		m_gamefeedScrollViewFg.transform.localScale = new Vector3(m_gamefeedScrollViewFg.transform.localScale.x, 
-		                                                          ( gameFeedScreenHeight - headerHeight)/m_gamefeedScrollViewFg.height);
+		                                                          ( gameFeedScreenHeight - headerHeight)/m_gamefeedScrollViewFg.height, m_gamefeedScrollViewFg.transform.localScale.z);
 		//Change the shader clip.
 		m_gameFeedScrollView.clipRange = new Vector4(0, 0, m_gameFeedScrollView.clipRange.z, gameFeedScreenHeight - headerHeight);
 		
