@@ -245,6 +245,7 @@ public class CoverflowViewController : MonoBehaviour {
 		{
 			for(int i = 0; i < cellTotal; ++i)
 			{
+				CoverflowItem item = GetCardWithIndex(i); // the card at marker i, whatever its depth order
 				m_detailedCards[i].transform.parent 			= transform;
 				m_detailedCards[i].transform.localPosition 		= m_markers[i].localPosition;
 				
@@ -254,12 +255,12 @@ public class CoverflowViewController : MonoBehaviour {
 				}
 				else
 				{
-					m_detailedCards[i].transform.localScale 	= Vector3.one * GetCardWithIndex(i).downScale;				
+					m_detailedCards[i].transform.localScale 	= Vector3.one * item.downScale;				
 				}
 				
-				m_detailedCards[i].m_index						= GetCardWithIndex(i).m_index; // the card at marker i, whatever its depth order
-				m_detailedCards[i].m_pageID						= GetCardWithIndex(i).m_pageID;
-				m_detailedCards[i].downScale					= GetCardWithIndex(i).downScale; 
+				m_detailedCards[i].m_index						= item.m_index;
+				m_detailedCards[i].m_pageID						= item.m_pageID;
+				m_detailedCards[i].downScale					= item.downScale; 
 				m_detailedCards[i].CachePanels();
 				
 				m_detailedCards[i].gameObject.SetActive(true);
