@@ -103,7 +103,7 @@ public class CardItem : BoardItem {
             m_animSelectedTransform = markerObject.transform;
             m_animSelectedTransform.parent = m_transform.parent;
             m_animSelectedTransform.localPosition = m_selectedPosition;
-            m_animSelectedTransform.localScale = Vector3.one * 1.5f;
+            m_animSelectedTransform.localScale = Vector3.one * CAConstants.kSelectedScale;
             m_animSelectedTransform.localRotation = Quaternion.identity;
         }
         
@@ -121,10 +121,10 @@ public class CardItem : BoardItem {
             m_animEndTransform = markerObject.transform;
             m_animEndTransform.parent = m_transform.parent;
             
-            Vector3 betweenPos =  Vector3.Lerp(m_unselectedPosition, m_selectedPosition, 0.3f);
+            Vector3 betweenPos =  Vector3.Lerp(m_unselectedPosition, m_selectedPosition, CAConstants.kRestingInterp);
             
             m_animEndTransform.localPosition = betweenPos;
-            m_animEndTransform.localScale = Vector3.one * 1.5f;
+            m_animEndTransform.localScale = Vector3.one * CAConstants.kSelectedScale;
             m_animEndTransform.localRotation = Quaternion.identity;
         }
         
@@ -154,7 +154,7 @@ public class CardItem : BoardItem {
     {
         RemoveAllTweenCallbacks();
         
-        DBTweenByEaseFactor tween = DBTweenByEaseFactor.Begin(gameObject, 10f, m_transform, GetAnimEndTransform());
+        DBTweenByEaseFactor tween = DBTweenByEaseFactor.Begin(gameObject, CAConstants.kLargeTime, m_transform, GetAnimEndTransform());
     	tween.AddOnFinished( OnMovedDownToSelected );
     	m_isInTransition = true;    
     }
@@ -166,9 +166,9 @@ public class CardItem : BoardItem {
         
         m_isInTransition = true;
         
-        TweenTransform transTween = TweenTransform.Begin( gameObject, 0.75f, m_transform, GetAnimStartTransform() );
+        TweenTransform transTween = TweenTransform.Begin( gameObject, CAConstants.kMovedownTime, m_transform, GetAnimStartTransform() );
         transTween.method = UITweener.Method.Linear;
-        transTween.animationCurve = m_mainController.GetAnimationCurve( 3.5f );
+        transTween.animationCurve = m_mainController.GetAnimationCurve( CAConstants.kMoveDownPolyFactor );
         transTween.AddOnFinished( OnMovedDown );
     }
         
@@ -178,9 +178,9 @@ public class CardItem : BoardItem {
         RemoveAllTweenCallbacks();
         m_isInTransition = true;
 
-        DBTweenUpToSelected tween = DBTweenUpToSelected.Begin( gameObject, 0.3f, m_transform, GetAnimSelectedTransform() );
+        DBTweenUpToSelected tween = DBTweenUpToSelected.Begin( gameObject, CAConstants.kMoveupSelectedTime, m_transform, GetAnimSelectedTransform() );
         tween.method = UITweener.Method.Linear;
-        tween.animationCurve = m_mainController.GetAnimationCurve( 3.5f );
+        tween.animationCurve = m_mainController.GetAnimationCurve( CAConstants.kMoveupSelectedPolyFactor );
         tween.AddOnFinished( OnMoveUpToSelected );
     }
     
@@ -190,7 +190,7 @@ public class CardItem : BoardItem {
    		RemoveAllTweenCallbacks();
         m_isInTransition = true;
             
-        DBTweenByEaseFactor tween = DBTweenByEaseFactor.Begin(gameObject, 10, m_transform, m_cardViewController.m_animZoomedTransform);
+        DBTweenByEaseFactor tween = DBTweenByEaseFactor.Begin(gameObject, CAConstants.kLargeTime, m_transform, m_cardViewController.m_animZoomedTransform);
         tween.AddOnFinished( OnMovedToZoomed );
    	}
    	
@@ -368,13 +368,13 @@ public class CardItem : BoardItem {
  
         Transform markerTransform = cfController.m_markers[m_index];
 
-		float scale = 2.4f;
+		float scale = CAConstants.kMaxScale;
 		if ( cfController.seq != m_index )
-			scale *= 0.7f;		// this card is smaller
+			scale *= CAConstants.kUnselectedCoverflowScale;		// this card is smaller
 		
 		markerTransform.localScale = 1f * Vector3.one * scale;
 		
-        TweenTransform tween = TweenTransform.Begin( gameObject, 0.4f, m_transform, markerTransform );
+        TweenTransform tween = TweenTransform.Begin( gameObject, CAConstants.kCoverflowTime, m_transform, markerTransform );
    
         tween.AddOnFinished( OnMovedToCoverflow );
    	}
@@ -402,8 +402,8 @@ public class CardItem : BoardItem {
    		CoverflowViewController controller = m_mainController.m_coverflowViewController;
    		
    		controller.seq = m_index;
-        controller.cellWidth = m_cardWidget.width * 2.4f * 0.5f + m_cardWidget.width * 2.4f * 0.5f * 0.7f * 0.96f;
-        controller.cellHeight = m_cardWidget.height * 2.4f;
+        controller.cellWidth = m_cardWidget.width * CAConstants.kMaxScale * 0.5f + m_cardWidget.width * CAConstants.kMaxScale * 0.5f * CAConstants.kUnselectedCoverflowScale * 0.96f;
+        controller.cellHeight = m_cardWidget.height * CAConstants.kMaxScale;
         controller.downScale = 0.3f;
         controller.cellTotal = m_cardViewController.m_cardItems.Count;
    		controller.UpdateCoverflowMarkers();
@@ -448,7 +448,7 @@ public class CardItem : BoardItem {
                 	Vector2 dragVector = UICamera.lastEventPosition - m_dragStartPosition;	
                 	
                     // increased it to 44; at 20, every touch (except pixel-perfect) went into zoomed state
-                	if (dragVector.y > 44.0f)
+                	if (dragVector.y > CAConstants.kZoomDragThreshhold)
                 	{
                 		SwitchState(CardState.kZoomed);
                 	}

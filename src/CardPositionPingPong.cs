@@ -47,7 +47,7 @@ public class CardPositionPingPong : MonoBehaviour
         float pctDistMult = (1.0f - m_reshuffleCardDurMult) * distMod;
 
         percent = Mathf.Clamp01((percent - pctDistMult) / m_reshuffleCardDurMult);
-        percent = m_mainController.GetPolyValue(percent, 1.5f);
+        percent = m_mainController.GetPolyValue(percent, CAConstants.kReshufflePolyFactor);
 
         if (percent < 0.5f)
         {

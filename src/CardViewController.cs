@@ -97,7 +97,7 @@ public class CardViewController : MonoBehaviour
             {
                 if (m_resetAnimEnumerator == null)
                 {
-                    m_resetAnimEnumerator = ResetCardsAfterDelay( 1.5f );
+                    m_resetAnimEnumerator = ResetCardsAfterDelay( CAConstants.kReshuffleDelay );
                     StartCoroutine( m_resetAnimEnumerator );
                 }
             }
@@ -445,14 +445,14 @@ public class CardViewController : MonoBehaviour
         m_animZoomedTransform = markerObject.transform;
         m_animZoomedTransform.parent = this.transform;
         m_animZoomedTransform.localPosition = Vector3.zero;
-        m_animZoomedTransform.localScale = Vector3.one * 2.0f;
+        m_animZoomedTransform.localScale = Vector3.one * CAConstants.kZoomedScale;
         
         // This marker is for centering the card scaled 2.4x - used to bring the card into the center and then coverflow.
         GameObject markerObject2 = new GameObject("AnimCoverflowMarker");
         m_animCoverflowTransform = markerObject2.transform;
         m_animCoverflowTransform.parent = this.transform;
         m_animCoverflowTransform.localPosition = Vector3.zero;
-        m_animCoverflowTransform.localScale = Vector3.one * 2.4f;
+        m_animCoverflowTransform.localScale = Vector3.one * CAConstants.kMaxScale;
     }
     
     // ENABLETOUCHHANDLING -------------------------------------------------

@@ -17,7 +17,7 @@ public class CoverflowItem : BoardItem {
         m_scale = Vector3.one;
         if (!m_isDetailedCard)
         {
-            m_scale = Vector3.one * 2.4f;
+            m_scale = Vector3.one * CAConstants.kMaxScale;
         }
         
         m_parent = m_transform.parent;        

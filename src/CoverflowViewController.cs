@@ -104,11 +104,11 @@ public class CoverflowViewController : MonoBehaviour {
 	{
 		Vector3 delta = mDragPosition - mDragStartPosition;
 		
-		if(delta.x > 0.06f && seq > 0)
+		if(delta.x > CAConstants.kCoverflowSwipeThreshhold && seq > 0)
 		{
 			--seq;
 		}
-		else if(delta.x < -0.06f && seq < cellTotal -1)
+		else if(delta.x < -CAConstants.kCoverflowSwipeThreshhold && seq < cellTotal -1)
 		{
 			++seq;
 		}
@@ -231,7 +231,7 @@ public class CoverflowViewController : MonoBehaviour {
 				Transform trans = obj.transform;
 				trans.parent 			= transform;
 				trans.localPosition 	= new Vector3(posX, 0.0f, 0.0f);
-                trans.localScale 		= Vector3.one * 2.4f;
+                trans.localScale 		= Vector3.one * CAConstants.kMaxScale;
 				trans.localRotation 	= Quaternion.identity;
 				
 				m_markers.Add(trans);

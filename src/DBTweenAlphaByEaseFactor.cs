@@ -25,7 +25,7 @@ public class DBTweenAlphaByEaseFactor : TweenAlpha {
 
 	protected override void OnUpdate (float factor, bool isFinished) 
     {
-    	m_thumbInterp = Mathf.Lerp(m_thumbInterp, 1.0f, 0.15f);
+    	m_thumbInterp = Mathf.Lerp(m_thumbInterp, 1.0f, CAConstants.kThumbsUpEaseFactor);
 		value = Mathf.Lerp(from, to, m_thumbInterp);
     }
 }

@@ -26,7 +26,7 @@ public class DBTweenByEaseFactor : TweenTransform {
 
 	protected override void OnUpdate (float factor, bool isFinished)
     {
-    	m_thumbInterp = Mathf.Lerp(m_thumbInterp, 1.0f, 0.15f);
+    	m_thumbInterp = Mathf.Lerp(m_thumbInterp, 1.0f, CAConstants.kThumbsUpEaseFactor);
 		transform.localPosition = Vector3.Lerp(from.localPosition, to.localPosition, m_thumbInterp);
 		transform.localScale 	= Vector3.Lerp(from.localScale, to.localScale, m_thumbInterp);
 		

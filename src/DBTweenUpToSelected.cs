@@ -65,7 +65,7 @@ public class DBTweenUpToSelected : TweenTransform {
             }
             
     		fromPos 			= to.localPosition;
-    		toPos 				= Vector3.Lerp(m_cardItem.m_unselectedPosition, to.localPosition, 0.3f);
+    		toPos 				= Vector3.Lerp(m_cardItem.m_unselectedPosition, to.localPosition, CAConstants.kRestingInterp);
     		interp              = (factor - progressHighPoint) / (1.0f - progressHighPoint);
     		
     	}

@@ -117,7 +117,7 @@ public class MainController : MonoBehaviour {
 			m_semiTransparentBgParent.parent = parentTrans;	
 			m_semiTransparentBg.enabled = true;
 	        AdjustTransparentPanelDepth();
-	        DBTweenAlphaByEaseFactor.Begin(m_semiTransparentBg.gameObject, 10.0f, 0.7f); 
+	        DBTweenAlphaByEaseFactor.Begin(m_semiTransparentBg.gameObject, CAConstants.kLargeTime, 0.7f); 
 	    }
 	}
 	
@@ -129,7 +129,7 @@ public class MainController : MonoBehaviour {
 			
 			m_semiTransparentBgParent.parent = transform;
 		    m_semiTransparentBg.enabled = false;
-		    DBTweenAlphaByEaseFactor.Begin(m_semiTransparentBg.gameObject, 10.0f, 0.0f);
+		    DBTweenAlphaByEaseFactor.Begin(m_semiTransparentBg.gameObject, CAConstants.kLargeTime, 0.0f);
 	    }
 	    
 	    
