@@ -267,7 +267,7 @@ public class DraftingPage : CardDisplayPage
                 }
             }
 
-            m_captainsInfoUI.m_starsRemainingLabel.text = (3 - appManager.totalAssignedStars) + " STARS LEFT";
+            m_captainsInfoUI.m_starsRemainingLabel.text = (Constants.kMaxAssignableCaptainStars - appManager.totalAssignedStars) + " STARS LEFT";
         }
     }
 
@@ -294,7 +294,7 @@ public class DraftingPage : CardDisplayPage
             for(int i=0; i<m_playerCards.Length; ++i)
             {
                 bool cloned = false;
-                if(appManager.appState == eAppState.eAppState_draftPlayers && appManager.currentRedraftCount < 2 && playerList[i].retainState == eRetainState.eRetainState_unKnown)
+                if(appManager.appState == eAppState.eAppState_draftPlayers && appManager.currentRedraftCount < Constants.kMaxRedraftChances && playerList[i].retainState == eRetainState.eRetainState_unKnown)
                 {
                     GameObject newPlayerCard  = Instantiate(m_playerCards[i].gameObject) as GameObject;
                     newPlayerCard.transform.parent = m_playerCards[i].transform.parent;
@@ -470,7 +470,7 @@ public class DraftingPage : CardDisplayPage
             }
             else
             {
-                if(AutoSingletonManager<AppManager>.Instance.totalAssignedStars < 3)
+                if(AutoSingletonManager<AppManager>.Instance.totalAssignedStars < Constants.kMaxAssignableCaptainStars)
                 {
                     PopupDialoguePage.instance.ShowYesNoDialogue("ARE YOU SURE?", "Do you want to proceed without assigning all stars?", "PROCEED", "CANCEL",
                                                             () => {
@@ -561,7 +561,7 @@ public class DraftingPage : CardDisplayPage
         indexToCheck = m_centerCardIndex - 2;
         if(indexToCheck < 0)
         {
-            indexToCheck = 6 + indexToCheck;
+            indexToCheck = Constants.kAllowedNoCards + indexToCheck;
         }
         Vector3 detailedCardsNewPosition = m_DetailedCards[indexToCheck].transform.localPosition;
         float xPos = -1200f;
@@ -579,7 +579,7 @@ public class DraftingPage : CardDisplayPage
             {
                 indexToCheck = 0;
             }
-            xPos = xPos + 600f;
+            xPos = xPos + Constants.cDetailedCard_spacing;
         }
     }
 
@@ -681,7 +681,7 @@ public class DraftingPage : CardDisplayPage
     public override void OnSwipeComplete(int cardIndex)
     {
         m_swipeMovementCount++;
-        if(m_swipeMovementCount == 6)
+        if(m_swipeMovementCount == Constants.kAllowedNoCards)
         {
             UpdateDetailedCardsPosition();
             m_swipeMovementCount = 0;
@@ -692,7 +692,7 @@ public class DraftingPage : CardDisplayPage
     {
         AppManager appManager = AutoSingletonManager<AppManager>.Instance;
         bool insertionRequired = false;
-        if(appManager.totalAssignedStars < 3)
+        if(appManager.totalAssignedStars < Constants.kMaxAssignableCaptainStars)
         {
             if(m_playerCards[cardIndex].player.assignedStars < 3)
             {
@@ -745,7 +745,7 @@ public class DraftingPage : CardDisplayPage
     /////////// Card Throwing and swirling /////////
     public void ThrowInCards()
     {
-        if(AutoSingletonManager<AppManager>.Instance.currentRedraftCount == 2)
+        if(AutoSingletonManager<AppManager>.Instance.currentRedraftCount == Constants.kMaxRedraftChances)
         {
             StartCoroutine(ThrowAllCardsInWithSwirl());
         }

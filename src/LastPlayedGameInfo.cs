@@ -13,7 +13,7 @@ public class LastPlayedGameInfo
 	public LastPlayedGameInfo ()
 	{
 		m_lastRound = -111;
-		m_lastPlayers = new Player[6];
+		m_lastPlayers = new Player[Constants.kMaxDraftedPlayers];
 		m_lastAppState = eAppState.eAppState_unknown;
 	}
 

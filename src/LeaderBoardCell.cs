@@ -49,7 +49,7 @@ public class LeaderBoardCell : MonoBehaviour
 
         m_isGlobal=isGlobal;
 
-        float pointsPlayer=points/1000000f;
+        float pointsPlayer=points/Constants.kFLoatToIntMultiplier;
 
 		m_userPosLabel.text=(position+1).ToString();
 		m_userNameLabel.text=playerName;

@@ -172,7 +172,7 @@ public class PlayFabController : MonoBehaviour
         string globalLB = round + "_" + string.Format("{0:yyyyMMdd}", curDate);
         double timeFactor = Convert.ToUInt32(AutoSingletonManager<AppManager>.Instance.gameLoopEntryTime) / 1000000d;
         double newpoints = points + timeFactor;
-        long tempfloat = (long)(newpoints * 1000000);
+        long tempfloat = (long)(newpoints * Constants.kFLoatToIntMultiplier);
         DebugUtility.Log("UpdateLeaderBoard ************* " + points + " " + tempfloat + " " + newpoints);
         RunOnUpdateScoreScriptOnCloud(localLB, globalLB, tempfloat);
     }

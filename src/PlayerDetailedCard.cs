@@ -89,11 +89,11 @@ public class PlayerDetailedCard : CardBase
 
         if ((direction & SwipeDirection.Right) != 0)
         {
-            pos.x += 600.0f;
+            pos.x += Constants.cDetailedCard_spacing;
         }
         else if ((direction & SwipeDirection.Left) != 0)
         {
-            pos.x -= 600.0f;
+            pos.x -= Constants.cDetailedCard_spacing;
         }
 
         m_tweenPosition.to = pos;

@@ -154,7 +154,7 @@ public class RoosterPage : CardDisplayPage
                 index = 0;
             }
 
-            value += 600.0f;
+            value += Constants.cDetailedCard_spacing;
         }
     }
 

@@ -125,11 +125,11 @@ public class UtilityMethods : MonoBehaviour
 		int maxCount = 0;
 		
 		if (position == ePosition.ePosition_RB) {
-			maxCount = 40;
+			maxCount = Constants.kChooseLimitForPositionRB;
 		} else if (position == ePosition.ePosition_TE) {
-			maxCount = 25;
+			maxCount = Constants.kChooseLimitForPositionTE;
 		} else if (position == ePosition.ePosition_WR) {
-			maxCount = 50;
+			maxCount = Constants.kChooseLimitForPositionWR;
 		}
 		return maxCount;
 	}
@@ -243,11 +243,11 @@ public class UtilityMethods : MonoBehaviour
 	{
 		float multiplier = 1f;
 		if (assignedStars == 1) {
-			multiplier  = 1.5f;
+			multiplier  = Constants.kOneXMultipierValue;
 		} else if (assignedStars == 2) {
-			multiplier  = 2.0f;
+			multiplier  = Constants.kTwoXMultipierValue;
 		} else if (assignedStars == 3) {
-			multiplier  = 2.5f;
+			multiplier  = Constants.kThreeXMultipierValue;
 		}
 		return multiplier;
 	}
