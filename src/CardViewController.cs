@@ -302,7 +302,7 @@ public class CardViewController : MonoBehaviour
             
             cardXform.localPosition = Vector3.Lerp(left, right, i/5.0f) + (Vector3.up * (height - yOffset));
             cardItem.m_unselectedPosition = cardXform.localPosition;
-            cardItem.m_selectedPosition = cardItem.m_unselectedPosition + (Vector3.up * cardItem.transform.localScale.y * (float)cardItem.m_cardWidget.height * 1.45f);
+            cardItem.m_selectedPosition = cardItem.m_unselectedPosition + (Vector3.up * cardItem.transform.localScale.y * cardItem.m_cardWidget.height * 1.45f);
             
             Quaternion fanRotation = Quaternion.FromToRotation(Vector3.up, Vector3.Lerp(Vector3.up, dirFromPercent, m_fanAmount));
             cardXform.localRotation = Quaternion.Lerp(fanRotation, Quaternion.identity, fullPercent);
@@ -310,7 +310,7 @@ public class CardViewController : MonoBehaviour
             
             // Set this card's depth - cards to lessen sorting order of overlapping cards
             MainController main = m_mainController; 
-            int destDepth = Mathf.RoundToInt(Mathf.Lerp(main.GetNearDepth(), main.GetFarDepth(), (float)i / 5.0f));
+            int destDepth = Mathf.RoundToInt(Mathf.Lerp(main.GetNearDepth(), main.GetFarDepth(), i / 5.0f));
             cardItem.SetDepth(destDepth);
 
             if (i == 0)

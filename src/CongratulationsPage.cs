@@ -98,7 +98,7 @@ public class CongratulationsPage : UIPageBase
         {
             prize = "$5";
         }
-        FlurryInterface.FlurryDict["PrizeAmount"] = prize.ToString(); 
+        FlurryInterface.FlurryDict["PrizeAmount"] = prize; 
 
         FlurryInterface.SharedInstance.LogEventWithParameters("RedeemInfo", FlurryInterface.FlurryDict);
     }

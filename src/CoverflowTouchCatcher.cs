@@ -9,11 +9,11 @@ public class CoverflowTouchCatcher : MonoBehaviour {
 	void Start () 
     {
         m_dropCoverflow = false;          
-        UIWidget trans = gameObject.GetComponent<UIWidget>();
+        UIWidget widget = gameObject.GetComponent<UIWidget>();
 
 	    UIRoot root = UIRoot.list[0];
-	    trans.width = (int)root.manualWidth;
-	    trans.height = (int)root.activeHeight;
+	    widget.width = root.manualWidth;
+	    widget.height = root.activeHeight;
 	}
     
     void OnPress(bool isPressed)

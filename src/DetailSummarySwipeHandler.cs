@@ -16,13 +16,13 @@ public class DetailSummarySwipeHandler : MonoBehaviour
     void Update ()
     {
         // logic for swipe
-        if(null!= (Object)m_draftingPage)
+        if(null!= m_draftingPage)
         {            
             m_CurrentDetailedPage = m_draftingPage.m_DetailedCards [m_draftingPage.m_centerCardIndex];
             m_detailedSummaryPageHandler =
                     m_CurrentDetailedPage.GetComponent<DetailSummaryPageHandler> ();
         }
-        else if(null!= (Object)m_coverflowVC)
+        else if(null!= m_coverflowVC)
         {
             CoverflowItem m_CurrentCoverflowDetailedPage = m_coverflowVC.m_detailedCards[0];
             m_detailedSummaryPageHandler = m_CurrentCoverflowDetailedPage.gameObject.GetComponent<DetailSummaryPageHandler>();

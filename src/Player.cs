@@ -312,33 +312,33 @@ public class Player
 	private void CalculatePoints()
 	{
 		//Offensive Players
-		m_points = (float)(m_passingYards/25.0f*1.0f);
-		m_points += (float)(m_passingTouchdowns*4);
-		m_points += (float)(m_passingInterceptions*-2);
-		m_points += (float)(m_rushingYards/10.0f*1);
-		m_points += (float)(m_rushingTouchdowns*6);
-		m_points += (float)(m_receivingYards/10.0f*1);
-		m_points += (float)(m_receivingTouchdowns*6);
-		m_points += (float)(m_kickReturnTouchdowns*6);
-		m_points += (float)(m_twoPointConversions*2);
-		m_points += (float)(m_fumblesLost*-2);
+		m_points = m_passingYards/25.0f*1.0f;
+		m_points += m_passingTouchdowns*4;
+		m_points += m_passingInterceptions*-2;
+		m_points += m_rushingYards/10.0f*1;
+		m_points += m_rushingTouchdowns*6;
+		m_points += m_receivingYards/10.0f*1;
+		m_points += m_receivingTouchdowns*6;
+		m_points += m_kickReturnTouchdowns*6;
+		m_points += m_twoPointConversions*2;
+		m_points += m_fumblesLost*-2;
 		
 		//Kickers
-		m_points += (float)(m_fieldGoalsMadeUnder19*3);
-		m_points += (float)(m_fieldGoalsMade20to29*3);
-		m_points += (float)(m_fieldGoalsMade30to39*3);
-		m_points += (float)(m_fieldGoalsMade40to49*4);
-		m_points += (float)(m_fieldGoalsMade50Plus*5);
-		m_points += (float)(m_extraPointsMade*1);
+		m_points += m_fieldGoalsMadeUnder19*3;
+		m_points += m_fieldGoalsMade20to29*3;
+		m_points += m_fieldGoalsMade30to39*3;
+		m_points += m_fieldGoalsMade40to49*4;
+		m_points += m_fieldGoalsMade50Plus*5;
+		m_points += m_extraPointsMade*1;
 		
 		//Defense Players
-		m_points += (float)(m_sacks*1);
-		m_points += (float)(m_puntForced*1);
-		m_points += (float)(m_interceptions*2);
-		m_points += (float)(m_fumblesRecovered*2);
-		m_points += (float)(m_defensiveTouchdowns*6);
-		m_points += (float)(m_safety*6);
-		m_points += (float)(m_blockedKicks*2);
+		m_points += m_sacks*1;
+		m_points += m_puntForced*1;
+		m_points += m_interceptions*2;
+		m_points += m_fumblesRecovered*2;
+		m_points += m_defensiveTouchdowns*6;
+		m_points += m_safety*6;
+		m_points += m_blockedKicks*2;
 		
 		//Defense Players - return TDs - Kick-off and Punt Return (KR and PR)
 		m_points += m_kickoffAndPuntReturnTouchdowns * 6;

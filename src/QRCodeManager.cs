@@ -41,7 +41,7 @@ public class QRCodeManager : MonoBehaviour {
 		}
 		else
 		{
-			Debug.LogWarning(request.error.ToString());
+			Debug.LogWarning(request.error);
 		}
 	}
 	

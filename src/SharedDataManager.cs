@@ -401,7 +401,7 @@ public class SharedDataManager : AutoSingletonManager<SharedDataManager> {
 				LeaderBoardPlayer lbPlayer =  new LeaderBoardPlayer();
 				lbPlayer.m_playerID = System.Convert.ToInt32(idStr);
 				lbPlayer.m_playerPos = (ePosition)i;
-				lbPlayer.m_points = System.Convert.ToSingle (pointsStr.ToString());
+				lbPlayer.m_points = System.Convert.ToSingle (pointsStr);
 				playerList.Add(lbPlayer);
 			}
 			m_lbPlayers[playFabId] = playerList;		

@@ -32,7 +32,7 @@ public class TimeManager : AutoSingletonManager<TimeManager>
 			{
 				TimeRange range=m_roundInPlayTimes[i];
 				int roundStartTime=range.startTime;
-				TimeSpan ts=TimeSpan.FromSeconds((double)roundStartTime);
+				TimeSpan ts=TimeSpan.FromSeconds(roundStartTime);
 				DateTime roundStartDateTime=new DateTime(currentTime.Year,currentTime.Month,currentTime.Day,ts.Minutes,ts.Seconds,0);
 				m_roundStartdts.Add(roundStartDateTime);
 				
@@ -67,7 +67,7 @@ public class TimeManager : AutoSingletonManager<TimeManager>
 			{
 				TimeRange range=m_roundInPlayTimes[i];
 				int roundStartTime=range.startTime;
-				TimeSpan ts=TimeSpan.FromSeconds((double)roundStartTime);
+				TimeSpan ts=TimeSpan.FromSeconds(roundStartTime);
 				DateTime roundStartDateTime=new DateTime(currentTime.Year,currentTime.Month,currentTime.Day,ts.Minutes,ts.Seconds,0);
 				
 				m_roundStartdts.Add(roundStartDateTime);
