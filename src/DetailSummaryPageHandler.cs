@@ -138,8 +138,7 @@ public class DetailSummaryPageHandler : MonoBehaviour
         int _maxheight = (int)(m_gridPlayerScore.GetComponent<UIGrid>().cellHeight * m_gridPlayerScore.transform.childCount);
 
         m_gridPlayerScore.GetComponent<UIWidget>().height = _maxheight;
-        int _selectedheight = _maxheight;
-        if (_selectedheight < m_minimumColliderHeight) {
+        if (_maxheight < m_minimumColliderHeight) {
             m_gridPlayerScore.GetComponent<UIWidget>().height = m_minimumColliderHeight;
         }
     }
@@ -160,8 +159,7 @@ public class DetailSummaryPageHandler : MonoBehaviour
             int _maxheight = (int)(m_gridPlayerScore.GetComponent<UIGrid>().cellHeight * m_gridPlayerScore.transform.childCount);
 			
             m_gridPlayerScore.GetComponent<UIWidget>().height = _maxheight;
-            int _selectedheight = _maxheight;
-            if (_selectedheight < m_minimumColliderHeight) {
+            if (_maxheight < m_minimumColliderHeight) {
                 m_gridPlayerScore.GetComponent<UIWidget>().height = m_minimumColliderHeight;
             }
             m_feedTimeSlotList.Add (timeSlot);
@@ -190,8 +188,7 @@ public class DetailSummaryPageHandler : MonoBehaviour
         m_gridAveragePerformance.GetComponent<UIGrid>().enabled = true;		
         int _maxheight = (int)(m_gridAveragePerformance.GetComponent<UIGrid>().cellHeight * m_gridAveragePerformance.transform.childCount);	
         m_gridAveragePerformance.GetComponent<UIWidget>().height = _maxheight;
-        int _selectedheight = _maxheight;
-        if (_selectedheight < m_minimumColliderHeight) {
+        if (_maxheight < m_minimumColliderHeight) {
             m_gridAveragePerformance.GetComponent<UIWidget>().height = m_minimumColliderHeight;
         }
         return average;
@@ -208,8 +205,7 @@ public class DetailSummaryPageHandler : MonoBehaviour
         m_gridCurrentGameStats.GetComponent<UIGrid>().enabled = true;		
         int _maxheight = (int)(m_gridCurrentGameStats.GetComponent<UIGrid>().cellHeight * m_gridCurrentGameStats.transform.childCount);	
         m_gridCurrentGameStats.GetComponent<UIWidget>().height = _maxheight;
-        int _selectedheight = _maxheight;
-        if (_selectedheight < m_minimumColliderHeight) {
+        if (_maxheight < m_minimumColliderHeight) {
             m_gridCurrentGameStats.GetComponent<UIWidget>().height = m_minimumColliderHeight;
         }
         return current;

@@ -24,8 +24,7 @@ public class DetailSummarySwipeHandler : MonoBehaviour
         }
         else if(null!= m_coverflowVC)
         {
-            CoverflowItem m_CurrentCoverflowDetailedPage = m_coverflowVC.m_detailedCards[0];
-            m_detailedSummaryPageHandler = m_CurrentCoverflowDetailedPage.gameObject.GetComponent<DetailSummaryPageHandler>();
+            m_detailedSummaryPageHandler = m_coverflowVC.m_detailedCards[0].gameObject.GetComponent<DetailSummaryPageHandler>();
         }
         else
         {

@@ -198,8 +198,7 @@ public class DraftingPage : CardDisplayPage
         {
             AutoSingletonManager<AppManager>.Instance.currentRound = m_roundOnEnteringPage;
             shouldProceed = true;
-            int distanceToEnd = startsInSecs;
-            AutoSingletonManager<AppManager>.Instance.remainingTimeInSecs = distanceToEnd;
+            AutoSingletonManager<AppManager>.Instance.remainingTimeInSecs = startsInSecs;
         }
         else
         {
@@ -587,7 +586,6 @@ public class DraftingPage : CardDisplayPage
     {
         if(enable == true)
         {
-            int redraftCount = 0;
             for(int i=0; i< m_playerCards.Length; ++i)
             {
                 if(m_playerCards[i].player == null || m_playerCards[i].player.retainState == eRetainState.eRetainState_unKnown)

@@ -23,8 +23,7 @@ public class GameFeedInfoHandler : MonoBehaviour
 		m_feedTimeSlotList = new List<string>[kAddCellCount];
 		for(int i=0; i<kAddCellCount; i++)
 		{
-			List<string> tempList = new List<string>();
-			m_feedTimeSlotList[i] = tempList;
+			m_feedTimeSlotList[i] = new List<string>();
 		}
 	}
 	

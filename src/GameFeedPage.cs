@@ -36,7 +36,6 @@ public class GameFeedPage : UIPageBase
         m_uiPanel.alpha=1.0f;
         Enable();
 
-        int remTime = AutoSingletonManager<AppManager>.Instance.remainingTimeInSecs;
         m_timeLabel.text=UtilityMethods.GetRemainingTimeAsString(0);
     }
 

@@ -35,7 +35,6 @@ public class RoosterPage : CardDisplayPage
 
         if (isStartPage)
         {
-            int currentRedraftCount = AppManager.Instance.currentRedraftCount;
             Prepare();            
         }
 

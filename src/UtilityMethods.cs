@@ -11,7 +11,6 @@ using System.Text;
 public class UtilityMethods : MonoBehaviour
 {
 
-	private static Dictionary<string,int> sf;
 	public static string ColorToHex(Color32 color)
 	{
 		string hex=color.r.ToString("X2")+color.g.ToString("X2")+color.b.ToString("X2");
@@ -213,9 +212,7 @@ public class UtilityMethods : MonoBehaviour
 
 	public static string GetRootPath ()
 	{
-		string rootPath =string.Empty;
-		rootPath = Application.persistentDataPath +"/";
-		return rootPath;
+		return Application.persistentDataPath +"/";
 	}
 
 	public static byte[] LoadNonResourceAppFile (string fileName)

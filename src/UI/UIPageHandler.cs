@@ -120,7 +120,7 @@ namespace UI
 		
 		public bool IsShowingModalPage()
 		{
-			bool tAreYouSure			= TutorialPage.instance.IsShowing();
+			bool tTutorialPagePopup			= TutorialPage.instance.IsShowing();
 			bool tCreditsPagePopup		= CreditsPage.instance.IsShowing();
 			bool tDialogPagePopup		= PopupDialoguePage.instance.isShowing;
 			bool tRoundToEndDialoguePage = RoundToEndDialogue.instance.isShowing;
@@ -141,8 +141,7 @@ namespace UI
 				}
 			}
 				
-			bool tCheck = tAreYouSure || tCreditsPagePopup || tDialogPagePopup || tIsEnterNamePage || tRoundToEndDialoguePage || tPopUpTutorial || tIsHowToPlayPage;
-			return tCheck;
+			return tTutorialPagePopup || tCreditsPagePopup || tDialogPagePopup || tIsEnterNamePage || tRoundToEndDialoguePage || tPopUpTutorial || tIsHowToPlayPage;
 		}
 	}
 }
