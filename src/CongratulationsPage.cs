@@ -108,9 +108,9 @@ public class CongratulationsPage : UIPageBase
 
         if (AutoSingletonManager<AppManager>.Instance.hasConfirmedDraft && !AutoSingletonManager<AppManager>.Instance.hasWonPrize)
         {
-            int roundID = 0;
-            bool hasMatch = AutoSingletonManager<TimeManager>.Instance.IsWithinRange(AutoSingletonManager<AppManager>.Instance.currentTime, eTimeRangeType.eTRT_roundInPlay, AutoSingletonManager<AppManager>.Instance.lastWonRound + 1, out roundID);
-            if (hasMatch || roundID > 0)
+            int remaining = 0;
+            bool hasMatch = AutoSingletonManager<TimeManager>.Instance.IsWithinRange(AutoSingletonManager<AppManager>.Instance.currentTime, eTimeRangeType.eTRT_roundInPlay, AutoSingletonManager<AppManager>.Instance.lastWonRound + 1, out remaining);
+            if (hasMatch || remaining > 0)
             {
                 AutoSingletonManager<AppManager>.Instance.currentRound = AutoSingletonManager<AppManager>.Instance.lastWonRound + 1;
                 AutoSingletonManager<AppManager>.Instance.appState = eAppState.eAppState_roundInPlay;
@@ -129,9 +129,9 @@ public class CongratulationsPage : UIPageBase
         }
         else if (AutoSingletonManager<AppManager>.Instance.hasStartedDrafting && !AutoSingletonManager<AppManager>.Instance.hasWonPrize)
         {
-            int roundID = 0;
-            bool hasMatch = AutoSingletonManager<TimeManager>.Instance.IsWithinRange(AutoSingletonManager<AppManager>.Instance.currentTime, eTimeRangeType.eTRT_roundInPlay, AutoSingletonManager<AppManager>.Instance.lastWonRound + 1, out roundID);
-            if (roundID > 0)
+            int remaining = 0;
+            bool hasMatch = AutoSingletonManager<TimeManager>.Instance.IsWithinRange(AutoSingletonManager<AppManager>.Instance.currentTime, eTimeRangeType.eTRT_roundInPlay, AutoSingletonManager<AppManager>.Instance.lastWonRound + 1, out remaining);
+            if (remaining > 0)
             {
                 if (hasMatch)
                 {

@@ -163,29 +163,29 @@ public class LeaderBoardPage : UIPageBase
 
     public void OnEnterNameBtnClick()
     {
-        string stridm = m_inputName.value;
-        if (stridm.Length <= 3)
+        string enteredName = m_inputName.value;
+        if (enteredName.Length <= 3)
         {
             m_inputName.value = PlayFabController.GetInstance().userDisplayName;
             m_warningEnterName.SetActive(true);
             return;
         }
-        else if (stridm.Length >= 4)
+        else if (enteredName.Length >= 4)
         {
-            if (stridm[0] == ' ')
+            if (enteredName[0] == ' ')
             {
                 m_inputName.value = PlayFabController.GetInstance().userDisplayName;
                 m_warningEnterName.SetActive(true);
                 return;
             }
-            else if (stridm[3] == ' ')
+            else if (enteredName[3] == ' ')
             {
-                for (int index = 3; index < stridm.Length; index++)
+                for (int index = 3; index < enteredName.Length; index++)
                 {
-                    if (stridm[index] != ' ')
+                    if (enteredName[index] != ' ')
                     {
-                        DebugUtility.Log("OnEnterNameBtnClick " + stridm);
-                        m_playername = stridm;
+                        DebugUtility.Log("OnEnterNameBtnClick " + enteredName);
+                        m_playername = enteredName;
                         PlayFabController.GetInstance().UpdateLeaderBoardDisplayName(m_playername, (result) =>
 						{
                             m_hasUpdatedName = true;
@@ -207,8 +207,8 @@ public class LeaderBoardPage : UIPageBase
             }
             else
             {
-                DebugUtility.Log("OnEnterNameBtnClick " + stridm);
-                m_playername = stridm;
+                DebugUtility.Log("OnEnterNameBtnClick " + enteredName);
+                m_playername = enteredName;
 				PlayFabController.GetInstance().UpdateLeaderBoardDisplayName(m_playername, (result) =>
 				{
 					m_hasUpdatedName = true;

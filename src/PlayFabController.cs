@@ -155,12 +155,12 @@ public class PlayFabController : MonoBehaviour
                        m_userDisplayName = name;
                        onComplete(true);
                    },
-                   (PlayFabError OnPlayFabError) =>
+                   (PlayFabError error) =>
                    {
                        if (onFail != null)
                            onFail(false);
                        DebugUtility.Log("UpdateLeaderBoardDisplayName fail");
-                       DebugUtility.Log("ERROR " + OnPlayFabError.ErrorMessage + " " + OnPlayFabError.ErrorDetails);
+                       DebugUtility.Log("ERROR " + error.ErrorMessage + " " + error.ErrorDetails);
                    });
             }
 
@@ -172,9 +172,9 @@ public class PlayFabController : MonoBehaviour
         string globalLB = round + "_" + string.Format("{0:yyyyMMdd}", curDate);
         double timeFactor = Convert.ToUInt32(AutoSingletonManager<AppManager>.Instance.gameLoopEntryTime) / 1000000d;
         double newpoints = points + timeFactor;
-        long tempfloat = (long)(newpoints * Constants.kFLoatToIntMultiplier);
-        DebugUtility.Log("UpdateLeaderBoard ************* " + points + " " + tempfloat + " " + newpoints);
-        RunOnUpdateScoreScriptOnCloud(localLB, globalLB, tempfloat);
+        long scaledPoints = (long)(newpoints * Constants.kFLoatToIntMultiplier);
+        DebugUtility.Log("UpdateLeaderBoard ************* " + points + " " + scaledPoints + " " + newpoints);
+        RunOnUpdateScoreScriptOnCloud(localLB, globalLB, scaledPoints);
     }
 
     private void RunOnUpdateScoreScriptOnCloud(string localLBName, string globalLBName, long points)
@@ -196,9 +196,9 @@ public class PlayFabController : MonoBehaviour
                    DebugUtility.Log("Leaderboard updated");
                    DebugUtility.Log(result.ActionLog);
                },
-               (PlayFabError OnPlayFabError) =>
+               (PlayFabError error) =>
                {
-                   DebugUtility.Log("ERROR " + OnPlayFabError.ErrorMessage  + " " + OnPlayFabError.ErrorDetails);
+                   DebugUtility.Log("ERROR " + error.ErrorMessage  + " " + error.ErrorDetails);
                });
         }
     }
@@ -250,9 +250,9 @@ public class PlayFabController : MonoBehaviour
                    Debug.Log("Shared Groups created");
                    Debug.Log(result.ActionLog);
                },
-               (PlayFabError OnPlayFabError) =>
+               (PlayFabError error) =>
                {
-                   Debug.Log("ERROR " + OnPlayFabError.ErrorMessage + " " + OnPlayFabError.ErrorDetails);
+                   Debug.Log("ERROR " + error.ErrorMessage + " " + error.ErrorDetails);
                });
         }
     }

@@ -64,8 +64,8 @@ public class SharedDataManager : AutoSingletonManager<SharedDataManager> {
 		RunCloudScriptRequest request = new RunCloudScriptRequest(){ActionId = "UpdateUserInfoToSharedData",Params = param};
 		PlayFabClientAPI.RunCloudScript(request,(result)=>{
 			DebugUtility.Log(result.ActionLog);
-		}, (OnPlayFabError)=>{
-			DebugUtility.Log("ERROR " + OnPlayFabError.ErrorMessage +" "+OnPlayFabError.ErrorDetails);
+		}, (error)=>{
+			DebugUtility.Log("ERROR " + error.ErrorMessage +" "+error.ErrorDetails);
 		});
 	}
 
@@ -282,8 +282,8 @@ public class SharedDataManager : AutoSingletonManager<SharedDataManager> {
 			
 			SharedGroupDataRecord record = result.Data[playFabId];
 			DebugUtility.Log(record.Value);
-			string value1 = record.Value.Replace ("\\", string.Empty); 
-			Dictionary<string,object> defaultPoints =  Json.Deserialize(value1) as Dictionary<string, object>;
+			string unescapedValue = record.Value.Replace ("\\", string.Empty); 
+			Dictionary<string,object> defaultPoints =  Json.Deserialize(unescapedValue) as Dictionary<string, object>;
 			
 			if(!m_defualtPoints.ContainsKey(playFabId)){
 				
@@ -340,8 +340,8 @@ public class SharedDataManager : AutoSingletonManager<SharedDataManager> {
 		RunCloudScriptRequest winUserReq =  new RunCloudScriptRequest(){ActionId = "UpdateUserInfoToSharedData",Params = winUserParam};
 		PlayFabClientAPI.RunCloudScript(winUserReq, (result)=>{
 			Debug.Log(result.ActionLog);
-		}, (OnPlayFabError)=>{
-			Debug.Log("ERROR " + OnPlayFabError.ErrorMessage +" "+OnPlayFabError.ErrorDetails);
+		}, (error)=>{
+			Debug.Log("ERROR " + error.ErrorMessage +" "+error.ErrorDetails);
 		});
 	}
 
@@ -364,8 +364,8 @@ public class SharedDataManager : AutoSingletonManager<SharedDataManager> {
 		RunCloudScriptRequest request = new RunCloudScriptRequest(){ActionId = "UpdateUserInfoToSharedData",Params = param};
 		PlayFabClientAPI.RunCloudScript(request,(result)=>{
 			DebugUtility.Log(result.ActionLog);
-		}, (OnPlayFabError)=>{
-			DebugUtility.Log("ERROR " + OnPlayFabError.ErrorMessage +" "+OnPlayFabError.ErrorDetails);
+		}, (error)=>{
+			DebugUtility.Log("ERROR " + error.ErrorMessage +" "+error.ErrorDetails);
 		});
 	}
 

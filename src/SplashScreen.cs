@@ -11,7 +11,7 @@ public class SplashScreen : MonoBehaviour
 	
 	void Start () 
 	{
-		int teamId =AutoSingletonManager<AppManager>.Instance.currentRound;
+		int currentRound =AutoSingletonManager<AppManager>.Instance.currentRound;
 		m_splashIndex = 0;
 		m_shownAll = false;
 		for (int iCount = 0; iCount < m_splashScreens.Length; iCount++ )

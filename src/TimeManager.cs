@@ -106,21 +106,21 @@ public class TimeManager : AutoSingletonManager<TimeManager>
 			
 			UtilityMethods.AddTime(startHour,startMinute,startTimeHour,startTimeMinute,out hour,out minute);
 			
-			int startTimeInSeconds=(hour*60)+minute;
+			int startTimeInMinutes=(hour*60)+minute;
 			
 			string roundEndTime = itemDict["endtime"].ToString();
-			string[] slotBreakup1 = roundEndTime.Split(slotSaperator);
+			string[] endSlotBreakup = roundEndTime.Split(slotSaperator);
 			
-			startTimeHour=Convert.ToInt32(slotBreakup1[0]);
-			startTimeMinute=Convert.ToInt32(slotBreakup1[1]);
+			startTimeHour=Convert.ToInt32(endSlotBreakup[0]);
+			startTimeMinute=Convert.ToInt32(endSlotBreakup[1]);
 			
 			UtilityMethods.AddTime(startHour,startMinute,startTimeHour,startTimeMinute,out hour,out minute);
 			
-			int endTimeInSeconds=(hour*60)+minute;
+			int endTimeInMinutes=(hour*60)+minute;
 			TimeRange range;
 			range=new TimeRange();
-			range.startTime=startTimeInSeconds;
-			range.endTime=endTimeInSeconds;
+			range.startTime=startTimeInMinutes;
+			range.endTime=endTimeInMinutes;
 			
 			times.Add(range);
 		}

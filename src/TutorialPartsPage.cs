@@ -56,9 +56,9 @@ public class TutorialPartsPage : UI.UIPageBase
 
 	public bool ShowTutorial(eTutorialPart tutorialPart)
 	{
-		bool isFirstTimeTutorial = PlayerPrefs.GetInt(tutorialPart.ToString(), 0) == 1 ? true : false;
+		bool hasSeenTutorial = PlayerPrefs.GetInt(tutorialPart.ToString(), 0) == 1;
 
-		if (isFirstTimeTutorial == false)
+		if (hasSeenTutorial == false)
 		{
 			TutorialPage.instance.ShowTutorial(true);
 			PlayerPrefs.SetInt(tutorialPart.ToString(),1);

@@ -135,10 +135,10 @@ public class UtilityMethods : MonoBehaviour
 
 	public static void AddTime (int t1Hrs, int t1Mnts, int t2Hrs, int t2Mnts, out int tHrs, out int tMnts)
 	{
-		int sh = t1Mnts+t2Mnts;
-		int n = sh/60;
-		tMnts = sh%60;
-		tHrs = t1Hrs+t2Hrs+n;
+		int totalMinutes = t1Mnts+t2Mnts;
+		int carriedHours = totalMinutes/60;
+		tMnts = totalMinutes%60;
+		tHrs = t1Hrs+t2Hrs+carriedHours;
 		if (tHrs >= 24) {
 			Debug.LogError("AddTime Hrs out of bound (>=24) : "+tHrs);
 		}
@@ -179,33 +179,33 @@ public class UtilityMethods : MonoBehaviour
 		return tempPoints;
 	}
 
-	public static PlayerStats GetStatDifference (PlayerStats playerStats, PlayerStats playerStats2)
+	public static PlayerStats GetStatDifference (PlayerStats playerStats, PlayerStats previousStats)
 	{
 		PlayerStats ret = new PlayerStats () {
-			m_passingYards = playerStats.m_passingYards - playerStats2.m_passingYards,
-			m_passingTouchdowns = playerStats.m_passingTouchdowns - playerStats2.m_passingTouchdowns,
-			m_passingInterceptions = playerStats.m_passingInterceptions - playerStats2.m_passingInterceptions,
-			m_rushingYards = playerStats.m_rushingYards - playerStats2.m_rushingYards,
-			m_rushingTouchdowns = playerStats.m_rushingTouchdowns - playerStats2.m_rushingTouchdowns,
-			m_receivingYards = playerStats.m_receivingYards - playerStats2.m_receivingYards,
-			m_receivingTouchdowns = playerStats.m_receivingTouchdowns - playerStats2.m_receivingTouchdowns,
-			m_fumblesLost = playerStats.m_fumblesLost - playerStats2.m_fumblesLost,
-			m_kickReturnTouchdowns = playerStats.m_kickReturnTouchdowns - playerStats2.m_kickReturnTouchdowns,
-			m_twoPointConversions = playerStats.m_twoPointConversions - playerStats2.m_twoPointConversions,
-			m_fieldGoalsMadeUnder19 = playerStats.m_fieldGoalsMadeUnder19 - playerStats2.m_fieldGoalsMadeUnder19,
-			m_fieldGoalsMade20to29 = playerStats.m_fieldGoalsMade20to29 - playerStats2.m_fieldGoalsMade20to29,
-			m_fieldGoalsMade30to39 = playerStats.m_fieldGoalsMade30to39 - playerStats2.m_fieldGoalsMade30to39,
-			m_fieldGoalsMade40to49 = playerStats.m_fieldGoalsMade40to49 - playerStats2.m_fieldGoalsMade40to49,
-			m_fieldGoalsMade50Plus = playerStats.m_fieldGoalsMade50Plus - playerStats2.m_fieldGoalsMade50Plus,
-			m_extraPointsMade = playerStats.m_extraPointsMade - playerStats2.m_extraPointsMade,
-			m_puntForced = playerStats.m_puntForced - playerStats2.m_puntForced,
-			m_kickoffAndPuntReturnTouchdowns = playerStats.m_kickoffAndPuntReturnTouchdowns - playerStats2.m_kickoffAndPuntReturnTouchdowns,
-			m_sacks = playerStats.m_sacks - playerStats2.m_sacks,
-			m_interceptions = playerStats.m_interceptions - playerStats2.m_interceptions,
-			m_fumblesRecovered = playerStats.m_fumblesRecovered - playerStats2.m_fumblesRecovered,
-			m_defensiveTouchdowns = playerStats.m_defensiveTouchdowns - playerStats2.m_defensiveTouchdowns,
-			m_safety = playerStats.m_safety - playerStats2.m_safety,
-			m_blockedKicks = playerStats.m_blockedKicks - playerStats2.m_blockedKicks,
+			m_passingYards = playerStats.m_passingYards - previousStats.m_passingYards,
+			m_passingTouchdowns = playerStats.m_passingTouchdowns - previousStats.m_passingTouchdowns,
+			m_passingInterceptions = playerStats.m_passingInterceptions - previousStats.m_passingInterceptions,
+			m_rushingYards = playerStats.m_rushingYards - previousStats.m_rushingYards,
+			m_rushingTouchdowns = playerStats.m_rushingTouchdowns - previousStats.m_rushingTouchdowns,
+			m_receivingYards = playerStats.m_receivingYards - previousStats.m_receivingYards,
+			m_receivingTouchdowns = playerStats.m_receivingTouchdowns - previousStats.m_receivingTouchdowns,
+			m_fumblesLost = playerStats.m_fumblesLost - previousStats.m_fumblesLost,
+			m_kickReturnTouchdowns = playerStats.m_kickReturnTouchdowns - previousStats.m_kickReturnTouchdowns,
+			m_twoPointConversions = playerStats.m_twoPointConversions - previousStats.m_twoPointConversions,
+			m_fieldGoalsMadeUnder19 = playerStats.m_fieldGoalsMadeUnder19 - previousStats.m_fieldGoalsMadeUnder19,
+			m_fieldGoalsMade20to29 = playerStats.m_fieldGoalsMade20to29 - previousStats.m_fieldGoalsMade20to29,
+			m_fieldGoalsMade30to39 = playerStats.m_fieldGoalsMade30to39 - previousStats.m_fieldGoalsMade30to39,
+			m_fieldGoalsMade40to49 = playerStats.m_fieldGoalsMade40to49 - previousStats.m_fieldGoalsMade40to49,
+			m_fieldGoalsMade50Plus = playerStats.m_fieldGoalsMade50Plus - previousStats.m_fieldGoalsMade50Plus,
+			m_extraPointsMade = playerStats.m_extraPointsMade - previousStats.m_extraPointsMade,
+			m_puntForced = playerStats.m_puntForced - previousStats.m_puntForced,
+			m_kickoffAndPuntReturnTouchdowns = playerStats.m_kickoffAndPuntReturnTouchdowns - previousStats.m_kickoffAndPuntReturnTouchdowns,
+			m_sacks = playerStats.m_sacks - previousStats.m_sacks,
+			m_interceptions = playerStats.m_interceptions - previousStats.m_interceptions,
+			m_fumblesRecovered = playerStats.m_fumblesRecovered - previousStats.m_fumblesRecovered,
+			m_defensiveTouchdowns = playerStats.m_defensiveTouchdowns - previousStats.m_defensiveTouchdowns,
+			m_safety = playerStats.m_safety - previousStats.m_safety,
+			m_blockedKicks = playerStats.m_blockedKicks - previousStats.m_blockedKicks,
 		};
 		return ret;
 	}

@@ -32,8 +32,8 @@ public partial class XmlParser : MonoBehaviour
 		// well as by the assignment below.
 		if(s_globalRef == null)
         {
-			GameObject lSoundManager = new GameObject("XmlParser");
-            s_globalRef = lSoundManager.AddComponent<XmlParser>();
+			GameObject parserObject = new GameObject("XmlParser");
+            s_globalRef = parserObject.AddComponent<XmlParser>();
 		}
 		return s_globalRef;
 	}
@@ -70,8 +70,8 @@ public partial class XmlParser : MonoBehaviour
             {
                 // The whole asset text is decrypted before parsing, so the asset must hold the
                 // encrypted form of the entire document.
-                string outputEncryptedText = D3Encoding.Decrypt(file.text);
-                outputHash = getDictionaryFromString(outputEncryptedText);
+                string outputDecryptedText = D3Encoding.Decrypt(file.text);
+                outputHash = getDictionaryFromString(outputDecryptedText);
             }
 
             return true;
@@ -107,12 +107,12 @@ public partial class XmlParser : MonoBehaviour
         return true;
     }
 
-    public void writeToDisk(string path, Dictionary<string, object> contentToWrite, bool needsDecryption = false)
+    public void writeToDisk(string path, Dictionary<string, object> contentToWrite, bool needsEncryption = false)
     {
         string outputContent = string.Empty;
         // When set, the serialised text is encrypted with D3Encoding.Encrypt, the counterpart of
         // the Decrypt used by both loaders. The target file is overwritten, not appended to.
-        if (needsDecryption)
+        if (needsEncryption)
         {
             string objectAsString = getStringFromObject(contentToWrite);
             outputContent = D3Encoding.Encrypt(objectAsString);
