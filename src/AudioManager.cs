@@ -23,7 +23,7 @@ public class AudioManager : AutoSingletonManager<AudioManager>
 				
     public override void InitManager ()
     {
-        m_muteAudio = (PlayerPrefs.GetInt("muteaudio", 0) == 0) ? false : true;
+        m_muteAudio = PlayerPrefs.GetInt("muteaudio", 0) != 0;
     }
 	
     public void PlayButtonSound ()
